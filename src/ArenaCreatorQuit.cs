@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ArenaCreatorQuit : MonoBehaviour
+{
+    public void SelectElement()
+    {
+        ArenaCreatorGlobal.arenaCreatorManager.menuManager.OpenMenu(ArenaCreatorGlobal.arenaCreatorManager.menuManager.quitMenu);
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ArenaDummyCameraZoom : MonoBehaviour
+{
+    /// <summary>
+    /// Does nothing beyond the null check.
+    /// </summary>
+    void Update()
+    {
+        if (MenuGlobals.menuManager.menuNavigator.selectedElement == null)
+        {
+            return;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BeginSinglePlayerMatch : MonoBehaviour {
+    void Start(){
+        StartTargetPractice();
+    }
+    
+    public void StartTargetPractice(){
+    }
+}

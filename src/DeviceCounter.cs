@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Counts connected joysticks, leaving out empty name entries.
+/// </summary>
+public class DeviceCounter : MonoBehaviour {
+	public TextMesh controllerCounter;
+
+	void Update () {
+		int num = Input.GetJoystickNames().Length;
+
+		for (int i = 0; i < Input.GetJoystickNames().Length; i++) {
+			if (Input.GetJoystickNames()[i].Equals(null) || Input.GetJoystickNames()[i].Equals(string.Empty)) {
+				num--;
+			}
+		}
+
+		controllerCounter.text = num.ToString();
+	}
+}
