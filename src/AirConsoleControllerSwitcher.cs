@@ -28,7 +28,7 @@ public class AirConsoleControllerSwitcher : MonoBehaviour
             InputSurrogate.Instance.currentScreen = screenNumber == 0 ? "menu" : "game";
             // Screen 0 means the menu with d-pad input; any other number means the game with tilt
             // input.
-            InputSurrogate.Instance.currentControlMode = screenNumber == 0 ? ControlMode.Dpad : ControlMode.Tilt;
+            InputSurrogate.Instance.currentControlMode = screenNumber == 0 ? ControlMode.Dpad : ControlMode.Joystick;
         }
     }
 

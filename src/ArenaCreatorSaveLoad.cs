@@ -64,6 +64,10 @@ public class ArenaCreatorSaveLoad : MonoBehaviour
         }
 
         DataManager.Instance.SetString("NumCustomLevels", allCustomArenas.Count.ToString());
+        // The count and the slots emptied at the end are stored too, so a restart reads the same list.
+        keysToSave.Add("NumCustomLevels");
+        for (int i = allCustomArenas.Count; i <= currentArenaNum; i++)
+            keysToSave.Add("CustomLevel" + i.ToString());
         DataManager.Instance.Save(keysToSave);
     }
 

@@ -39,7 +39,7 @@ public class ArenaCursorControl : MonoBehaviour
 		if(ArenaCreatorGlobal.arenaCreatorManager.menuManager.currentMenu != null)
 			return;
 
-		if(ArenaCreatorGlobal.arenaCreatorManager.currentCreatorState == ArenaCreatorManager.CreatorState.NONE)
+		if(ArenaCreatorGlobal.arenaCreatorManager.currentCreatorState == ArenaCreatorManager.CreatorState.CURSOR)
 		{
 			if(ArenaCreatorGlobal.arenaCreatorManager.inputs.upPressed)
 			{

@@ -29,10 +29,10 @@ public class BallDeathRespawn : MonoBehaviour {
         if (bloodSplatter)
         {
 
-            GameObject bloodSplatter = Instantiate(bloodSplatterPrefab, this.transform.position, this.transform.rotation) as GameObject;
-            bloodSplatter.GetComponent<BloodSplatter>().bloodColor = ColorManager.GetColor(GetComponent<BallData>().team.teamColor);
-            bloodSplatter.GetComponent<BloodSplatter>().Initialize();
-            bloodSplatter.transform.parent = Globals.gameManager.bloodSplatterManager.transform;
+            GameObject splatter = Instantiate(bloodSplatterPrefab, this.transform.position, this.transform.rotation) as GameObject;
+            splatter.GetComponent<BloodSplatter>().bloodColor = ColorManager.GetColor(GetComponent<BallData>().team.teamColor);
+            splatter.GetComponent<BloodSplatter>().Initialize();
+            splatter.transform.parent = Globals.gameManager.bloodSplatterManager.transform;
 
         }
 

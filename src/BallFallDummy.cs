@@ -48,18 +48,18 @@ public class BallFallDummy : MonoBehaviour
             nameTag.text = playerName;
 
         //Activate special team color effects
-        if (teamColor == (int)TeamColor.sparkle)
+        if (teamColor == (int)TeamColor.GLITTER)
             sparkleEffects.SetActive(true);
-        else if (teamColor == (int)TeamColor.toxic)
+        else if (teamColor == (int)TeamColor.TOXIC)
             toxicEffects.SetActive(true);
-        else if (teamColor == (int)TeamColor.neon)
+        else if (teamColor == (int)TeamColor.STROBE)
             neonEffects.SetActive(true);
-        else if (teamColor == (int)TeamColor.gold)
+        else if (teamColor == (int)TeamColor.GOLD)
         {
             goldEffects.SetActive(true);
             
         }
-        else if (teamColor == (int)TeamColor.fire)
+        else if (teamColor == (int)TeamColor.FIRE)
             fireEffects.SetActive(true);
 
         dead = false;

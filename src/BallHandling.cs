@@ -155,7 +155,7 @@ public class BallHandling : MonoBehaviour {
 						if (chargeSlower == null) {
 							// Created once per charge and removed in ResetCharge; a second
 							// addition would stack the slowdown.
-							chargeSlower = new SpeedAddition(-225, false, false);
+							chargeSlower = new SpeedAddition(-225, false, false, 0, 0);
 							GetComponent<BallData>().AddAdditionalSpeed(chargeSlower);
 						}
 

@@ -13,7 +13,7 @@ public class ChallengeMenu_Box : MonoBehaviour
     //==================================================
     //Public Overall Declarations
     public BoxState currentState = BoxState.LOCKED;
-    public Challenge.ChallengeType challengeType = Challenge.ChallengeType.SCORE_1;
+    public Challenge.ChallengeType challengeType = Challenge.ChallengeType.SPARKLETEAM;
     public Challenge.ChallengeType nextChallenge;
     public Challenge challenge;
     public GameObject lockObject;
@@ -55,7 +55,7 @@ public class ChallengeMenu_Box : MonoBehaviour
         descriptionText.GetComponent<TextMesh>().text = ((string)LocalizationManager.gameTextHashTable["menu_" + title + "desc"]).Replace("<br>", "\n");
 
 		title = title.Replace("<br>", "\n");
-        // The number is the enum value plus one, e.g. SCORE_1 at value 0 gives "1. ".
+        // The number is the enum value plus one, e.g. SPARKLETEAM at value 0 gives "1. ".
         titleText.GetComponent<TextMesh>().text = (((int) challengeType + 1).ToString() + ". " + LocalizationManager.gameTextHashTable["menu_" + title]).Replace("<br>", "\n");
 
         // Line breaks become spaces here because this title is inserted into a sentence.
@@ -137,7 +137,7 @@ public class ChallengeMenu_Box : MonoBehaviour
 
 
         //Determine medal:
-        if ((currentScore >= medalScores[2] && scoreType == Challenge.ScoreType.HIGHSCORE) || (currentScore <= medalScores[2] && scoreType == Challenge.ScoreType.TIME)){
+        if ((currentScore >= medalScores[2] && scoreType == Challenge.ScoreType.HIGHSCORE) || (currentScore <= medalScores[2] && scoreType == Challenge.ScoreType.LOWSCORE)){
             // For TIME a negative score, including the -1 "no score" marker, passes every "<="
             // test, so this guard shows no medal instead of the top one.
             if (currentScore >= 0){
@@ -153,7 +153,7 @@ public class ChallengeMenu_Box : MonoBehaviour
                 bestScoreMedals[0].SetActive(true);
             }
         }
-        else if ((currentScore >= medalScores[1] && scoreType == Challenge.ScoreType.HIGHSCORE) || (currentScore <= medalScores[1] && scoreType == Challenge.ScoreType.TIME)){
+        else if ((currentScore >= medalScores[1] && scoreType == Challenge.ScoreType.HIGHSCORE) || (currentScore <= medalScores[1] && scoreType == Challenge.ScoreType.LOWSCORE)){
             if (currentScore >= 0){
                 bestScoreMedals[3].SetActive(false);
                 bestScoreMedals[2].SetActive(true);
@@ -167,7 +167,7 @@ public class ChallengeMenu_Box : MonoBehaviour
                 bestScoreMedals[0].SetActive(true);
             }
         }
-        else if ((currentScore >= medalScores[0] && scoreType == Challenge.ScoreType.HIGHSCORE) || (currentScore <= medalScores[0] && scoreType == Challenge.ScoreType.TIME)){
+        else if ((currentScore >= medalScores[0] && scoreType == Challenge.ScoreType.HIGHSCORE) || (currentScore <= medalScores[0] && scoreType == Challenge.ScoreType.LOWSCORE)){
             if (currentScore >= 0){
                 bestScoreMedals[3].SetActive(false);
                 bestScoreMedals[2].SetActive(false);

@@ -352,15 +352,15 @@ public class ChallengeMenu_Manager : MonoBehaviour
 			{
 				miniMedals[i].GetComponent<Renderer>().material = medalMaterials[0];
 			}
-			else if ((mcs >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[2] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || mcs <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[2] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.SPEEDRUN) && mcs >= 0)
+			else if ((mcs >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[2] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || mcs <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[2] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.LOWSCORE) && mcs >= 0)
 			{
 				miniMedals[i].GetComponent<Renderer>().material = medalMaterials[4];
 			}
-			else if ((mcs >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[1] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || mcs <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[1] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.SPEEDRUN) && mcs >= 0)
+			else if ((mcs >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[1] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || mcs <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[1] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.LOWSCORE) && mcs >= 0)
 			{
 				miniMedals[i].GetComponent<Renderer>().material = medalMaterials[3];
 			}
-			else if ((mcs >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[0] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || mcs <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[0] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.SPEEDRUN) && mcs >= 0)
+			else if ((mcs >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[0] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || mcs <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[0] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.LOWSCORE) && mcs >= 0)
 			{
 				miniMedals[i].GetComponent<Renderer>().material = medalMaterials[2];
 			}
@@ -528,7 +528,7 @@ public class ChallengeMenu_Manager : MonoBehaviour
 				AIDifficultyManager.skill_shooting[i] = 2;
 			}
 		}
-		else if (challengeType == Challenge.ChallengeType.SUPERFOOTY)
+		else if (challengeType == Challenge.ChallengeType.SPARKLETEAM)
 		{
 			ArenaManager.arenaName = "0013_Super Footy";
 			

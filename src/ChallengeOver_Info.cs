@@ -137,7 +137,7 @@ public class ChallengeOver_Info : MonoBehaviour
         // "1".
         if (ChallengeManager.currentChallenge.rewardText == string.Empty || 
             (((ChallengeManager.challengeScore + ChallengeManager.challengeBonus) < ChallengeManager.currentChallenge.medalScores[2] && ChallengeManager.currentChallenge.scoreType == Challenge.ScoreType.HIGHSCORE) ||
-            (((ChallengeManager.challengeScore + ChallengeManager.challengeBonus) > ChallengeManager.currentChallenge.medalScores[2] && ChallengeManager.currentChallenge.scoreType == Challenge.ScoreType.TIMETRIAL)) || 
+            (((ChallengeManager.challengeScore + ChallengeManager.challengeBonus) > ChallengeManager.currentChallenge.medalScores[2] && ChallengeManager.currentChallenge.scoreType == Challenge.ScoreType.LOWSCORE)) || 
             DataManager.Instance.GetString(ChallengeManager.currentChallenge.rewardKey, "0") == "1"))
         {
             rewardText.text = "---";
@@ -177,7 +177,7 @@ public class ChallengeOver_Info : MonoBehaviour
                 // and any negative meaning no score yet.
                 if (medalObtained)
                 {
-                    if (ChallengeManager.currentChallenge.challengeType < Challenge.ChallengeType.TUTORIAL_COMPLETE &&
+                    if (ChallengeManager.currentChallenge.challengeType < Challenge.ChallengeType.FIRETEAM &&
                         AccountManager.accounts[i].challengeScores[((int)ChallengeManager.currentChallenge.challengeType) + 1] == -2)
                     {
                         AccountManager.accounts[i].challengeScores[((int)ChallengeManager.currentChallenge.challengeType) + 1] = -1;

@@ -15,7 +15,7 @@ public class DLS_Clue : MonoBehaviour {
     /// least five entries. Any other type leaves the clue hidden.
     /// </summary>
     public void Activate(){
-        if(ChallengeManager.currentChallenge.challengeType == Challenge.ChallengeType.TUTORIAL){
+        if(ChallengeManager.currentChallenge.challengeType == Challenge.ChallengeType.SPARKLETEAM){
             spinningStar.color = colors[0];
             inputIcon.sprite = sprites[0];
             allObjects.gameObject.SetActive(true);

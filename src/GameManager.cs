@@ -391,7 +391,7 @@ public class GameManager : MonoBehaviour {
 		
 		
 		
-		if(GameModeManager.gameMode == GameModeManager.GameMode.GAMES)
+		if(GameModeManager.gameMode == GameModeManager.GameMode.SCORE)
 		{
 			for(int t = 0; t < teams.Count; t++)
 			{

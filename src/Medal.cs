@@ -10,7 +10,7 @@ public class Medal
     public Texture2D medalTexture;
     public PlayerData topPlayer;
 
-    public Medal(MedalManager.MedalType medalType_, string medalName_, Texture2D medalTexture_, PlayerData topPlayer_)
+    public Medal(MedalManager.MedalType medalType_, string medalName_, Texture2D medalTexture_, PlayerData topPlayer_ = null)
     {
         medalType = medalType_;
         medalName = medalName_;

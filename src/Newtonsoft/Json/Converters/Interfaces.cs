@@ -1,5 +1,9 @@
 namespace Newtonsoft.Json.Converters
 {
+	internal interface IXmlNode
+	{
+	}
+
 	internal interface IBinary
 	{
 		byte[] ToArray ();
