@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -281,8 +282,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        Dictionary<string, object> ps;
-        Dictionary<string, object> P => ps ?? (ps = new Dictionary<string, object>());
+        static readonly ConditionalWeakTable<Animator, Dictionary<string, object>> parameters = new ConditionalWeakTable<Animator, Dictionary<string, object>>();
+        Dictionary<string, object> P => parameters.GetOrCreateValue(this);
         T Get<T>(string name) => P.TryGetValue(name, out var v) && v is T t ? t : default;
 
         public void SetBool(string name, bool value) => P[name] = value;

@@ -1,15 +1,18 @@
 // Stand-in for the Unity engine (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events): UI values are kept, nothing is drawn.
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    [System.Serializable]
     public class UnityEvent
     {
-        readonly List<UnityAction> calls = new List<UnityAction>();
+        static readonly ConditionalWeakTable<UnityEvent, List<UnityAction>> runtimeCalls = new ConditionalWeakTable<UnityEvent, List<UnityAction>>();
+        List<UnityAction> calls => runtimeCalls.GetOrCreateValue(this);
         public void AddListener(UnityAction call) => calls.Add(call);
         public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
@@ -37,9 +40,9 @@ namespace UnityEngine.UI
 
     public class Button : Behaviour
     {
+        [System.Serializable]
         public class ButtonClickedEvent : UnityEvent { }
-        ButtonClickedEvent click;
-        public ButtonClickedEvent onClick { get => click ?? (click = new ButtonClickedEvent()); set => click = value; }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     public class ScrollRect : Behaviour
