@@ -68,6 +68,19 @@ public class Account
         checks += playerData.checks;
         deaths += playerData.deaths;
         holdTime += playerData.holdTime;
+
+        foreach (Medal medal in MedalManager.chosenMedals)
+        {
+            if (medal != null && medal.topPlayer == playerData)
+            {
+                if (medal.medalType == MedalManager.MedalType.MOSTINTERCEPTIONS)
+                    shotblockerMedals++;
+                else if (medal.medalType == MedalManager.MedalType.MOSTCHECKS)
+                    roughhouserMedals++;
+                else if (medal.medalType == MedalManager.MedalType.LEASTDEATHS)
+                    untouchableMedals++;
+            }
+        }
     }
 
     public void Reset()
@@ -79,13 +92,13 @@ public class Account
         checks = 0;
         deaths = 0;
         holdTime = 0;
-        // Unlike the constructor, this leaves every challenge locked, including the first; name
-        // and symbol are kept.
+        // As in the constructor only the first challenge is open; name and symbol are kept.
         challengeScores = new int[10];
         for (int i = 0; i < challengeScores.Length; ++i)
         {
             challengeScores[i] = -2;//-2 means professional locked. -1 means open. Non-negative number means best score.
         }
+        challengeScores[0] = -1;
         shotblockerMedals = 0;
         roughhouserMedals = 0;
         untouchableMedals = 0;

@@ -37,6 +37,10 @@ public class AirConsoleAdTest : MonoBehaviour
 
     public void AdShown()
     {
+        // InputSurrogate has already paused the session; saving its zeroed volumes would keep the
+        // sound off after the ad.
+        if (Time.timeScale == 0f)
+            return;
         musicVolume = VolumeManager.musicVolume;
         soundFxVolume = VolumeManager.effectsVolume;
 

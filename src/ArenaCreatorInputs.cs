@@ -70,6 +70,7 @@ public class ArenaCreatorInputs : MonoBehaviour {
 		aPressed = (Input.GetKeyDown(KeyCode.Space) || Input.GetButtonDown("A_ALL"));
 		bPressed = (Input.GetKeyDown(KeyCode.Delete) || Input.GetButtonDown("B_ALL"));
 		yPressed = (Input.GetKeyDown(KeyCode.R) || Input.GetButtonDown("Y_ALL"));
+		xPressed = Input.GetButtonDown("X_ALL");
 		startPressed = (Input.GetKeyDown(KeyCode.Escape) || Input.GetButtonDown("Start_ALL"));
 		selectPressed = (Input.GetKeyDown(KeyCode.Tab) || Input.GetButtonDown("Back_ALL"));
 		// Arrow keys use GetKeyDown, so each press zooms for one frame only; the stick zooms for

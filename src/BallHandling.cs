@@ -129,8 +129,8 @@ public class BallHandling : MonoBehaviour {
 				if (GetComponent<BallData>().playerData.joystickNum <= 8) {
 					// Surrogate indices run 0 to 7, hence the minus one. An AI that is not
 					// charging counts as a regular release every frame.
-					chargeShot = (InputSurrogate.Instance.GetButton(GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.B) || AICharging);
-					regShot = (InputSurrogate.Instance.GetButtonUp(GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.B) || !AICharging);
+					chargeShot = ((!GetComponent<BallData>().AI && InputSurrogate.Instance.GetButton(GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.B)) || AICharging);
+					regShot = ((!GetComponent<BallData>().AI && InputSurrogate.Instance.GetButtonUp(GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.B)) || !AICharging);
 				} else {
 					// Smartphone input!
 					chargeShot = (SmartphoneManager.GetControllerByID(GetComponent<BallData>().playerData.joystickId).flickAxisDown && flickAxisDownLength > 0.333f);
@@ -186,7 +186,7 @@ public class BallHandling : MonoBehaviour {
 
 			if (GetComponent<BallData>().playerData.joystickNum <= 8) {
 				// Phones have no quick-shot button; only gamepads can take this path.
-				dopeShootJustPressed = InputSurrogate.Instance.GetButtonDown(GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.A);
+				dopeShootJustPressed = !GetComponent<BallData>().AI && InputSurrogate.Instance.GetButtonDown(GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.A);
 			}
 
 			if (dopeShootJustPressed) {

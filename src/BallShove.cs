@@ -22,7 +22,7 @@ public class BallShove : MonoBehaviour {
 			shoveTimer = Mathf.MoveTowards(shoveTimer, 0, Time.deltaTime);
 		}
 		// joystickNum is one-based here, so player 1 reads pad index 0.
-		if(InputSurrogate.Instance.GetButtonDown(this.GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.A)){
+		if(!this.GetComponent<BallData>().AI && InputSurrogate.Instance.GetButtonDown(this.GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.A)){
 			Shove();
 		}
 	}

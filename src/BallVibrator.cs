@@ -11,9 +11,22 @@ public class BallVibrator : MonoBehaviour {
 	}
 
 	public void customVibrate(rumbleMotor motor, float startLevel, float endLevel, ulong duration) {
+		if (DataManager.Instance.GetString("RumbleToggle", "1") == "0")
+			return;
+#if UNITY_XBOXONE && !UNITY_EDITOR
+		switch (motor) {
+		case rumbleMotor.LeftTrigger: Gamepad.GamepadPlugin.PulseGamepadsLeftTrigger(this.myUID, startLevel, endLevel, (int)duration); break;
+		case rumbleMotor.RightTrigger: Gamepad.GamepadPlugin.PulseGamepadsRightTrigger(this.myUID, startLevel, endLevel, (int)duration); break;
+		case rumbleMotor.LeftPalm: Gamepad.GamepadPlugin.PulseGamepadsLeftMotor(this.myUID, startLevel, endLevel, (int)duration); break;
+		case rumbleMotor.RightPalm: Gamepad.GamepadPlugin.PulseGamepadsRightMotor(this.myUID, startLevel, endLevel, (int)duration); break;
+		}
+#endif
 	}
 
+	// Charging and Disrespect have no preset.
 	public void presetVibrate(rumblePreset preset) {
+		if (DataManager.Instance.GetString("RumbleToggle", "1") != "0")
+			SendMessage(preset == rumblePreset.PuckPing ? "presetPing" : "preset" + preset, SendMessageOptions.DontRequireReceiver);
 	}
 
 	void presetPickUp() {

@@ -28,12 +28,23 @@ public class DataManager : MonoBehaviour
 		Load();
 	}
 
-	public void Load()
+	public bool Load()
 	{
 		busy = true;
-		values = Stored();
-		busy = false;
+		try
+		{
+			values = Stored();
+		}
+		catch (JsonException)
+		{
+			return false;
+		}
+		finally
+		{
+			busy = false;
+		}
 		ApplyLoadedValues();
+		return true;
 	}
 
 	/// <summary>
@@ -45,6 +56,7 @@ public class DataManager : MonoBehaviour
 		foreach (VolumeAdjuster adjuster in Resources.FindObjectsOfTypeAll<VolumeAdjuster>())
 			adjuster.RefreshVolumes();
 		TitleSafeAdjuster.receivedNewValue = true;
+		TitleSafeAdjust.receivedNewValue = true;
 		if (HasKey("LocalizationLanguage"))
 			LocalizationManager.language = values["LocalizationLanguage"];
 	}

@@ -302,6 +302,7 @@ public class GameManager : MonoBehaviour {
 		
 		teamThatJustScored = null;
 		roundOver = false;
+		currentCountdownMessage = 3;
 		
 		if(suddenDeath_)
 		{
@@ -311,9 +312,6 @@ public class GameManager : MonoBehaviour {
 		else
 		{
 			startCountdown = 3.0f;
-			// currentCountdownMessage is reset only on this path; sudden death keeps whatever
-			// value the last countdown left.
-			currentCountdownMessage = 3;	
 			BeginBeepCountdown();
 		}
 	}

@@ -178,5 +178,7 @@ public class HelpMenu : MonoBehaviour
 
     private void DisplayKeyboardControls( bool display )
     {
+        keyboardControls.SetActive( display );
+        controllerControls.SetActive( !display );
     }
 }

@@ -80,7 +80,7 @@ public class InputDevice : MonoBehaviour
 	public ButtonInput aButton, bButton, xButton, startButton, upButton, downButton, leftButton, rightButton;
 	public float horizontalAxis, verticalAxis;
 
-	Vector2 originPosition;
+	Vector2 originPosition = new Vector2(-1, -1);
 
 	void Start()
 	{

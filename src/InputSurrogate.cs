@@ -69,8 +69,8 @@ public class InputSurrogate : MonoBehaviour
 
 	public bool GetButtonDown(int playerNumber , ControlButtons button)
 	{
-		// -1 means any player: the result is true if any device reports the state.
-		if(playerNumber == -1)
+		// Any negative number means any player (a roster's any-controller -1 arrives as -2): the result is true if any device reports the state.
+		if(playerNumber < 0)
 		{
 			for (int i = 0 ; i < inputDevices.Count ; i++)
 			{
@@ -90,7 +90,7 @@ public class InputSurrogate : MonoBehaviour
 
 	public bool GetButton(int playerNumber , ControlButtons button)
 	{
-		if(playerNumber == -1)
+		if(playerNumber < 0)
 		{
 			for (int i = 0 ; i < inputDevices.Count ; i++)
 			{
@@ -109,7 +109,7 @@ public class InputSurrogate : MonoBehaviour
 
 	public bool GetButtonUp(int playerNumber , ControlButtons button)
 	{
-		if(playerNumber == -1)
+		if(playerNumber < 0)
 		{
 			for (int i = 0 ; i < inputDevices.Count ; i++)
 			{
@@ -128,7 +128,7 @@ public class InputSurrogate : MonoBehaviour
 
 	public float GetAxis(int playerNumber , ControlAxes axis)
 	{
-		if(playerNumber == -1)
+		if(playerNumber < 0)
 		{
 			float value = 0;
 			for(int i = 0 ; i <  inputDevices.Count ; i++)
@@ -238,7 +238,13 @@ public class InputSurrogate : MonoBehaviour
 		{
 			//Get currently selected player boxes
 			int playerNumber = NDream.AirConsole.AirConsole.instance.ConvertDeviceIdToPlayerNumber(device_id);
-			MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes[playerNumber].ChangeStateTo(PlayerBox_V2.PlayerBoxState.BLANK);
+			foreach(PlayerBox_V2 playerBox in MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes)
+			{
+				if(playerBox.boxActive && playerBox.controllerNumber == playerNumber + 1)
+				{
+					playerBox.SignOut();
+				}
+			}
 
 			//Update disperced team numbers
 			MenuGlobals.menuManager.acGameSelectManager.UpdateTeamNumbers();

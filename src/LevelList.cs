@@ -22,6 +22,11 @@ public class LevelList : MonoBehaviour
 	private bool initialized = false;
 
 	public List<List<GameObject>> test;
+
+	void Start()
+	{
+		ListLevels();
+	}
 	
 	public void ListLevels()
 	{

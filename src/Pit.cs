@@ -8,7 +8,6 @@ public class Pit : MonoBehaviour
         if(collider2D.gameObject.GetComponent<BallData>())
         {
             collider2D.gameObject.GetComponent<BallFall>().Fall();
-            collider2D.gameObject.GetComponent<BallData>().playerData.deaths++;
         }
     }
 }

@@ -56,6 +56,7 @@ public class PlayerBox_SignedIn : MonoBehaviour {
         }
         
         if (cancelButtonDown && !MenuGlobals.menuManager.playerSelectionOptions_Manager.optionsOpened) {
+            playerBox.SignOut();
         }
 
         if (startButtonDown) {

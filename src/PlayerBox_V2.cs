@@ -92,8 +92,9 @@ public class PlayerBox_V2 : MonoBehaviour {
     public void SignIn(int controllerNumber_) {
         controllerNumber = controllerNumber_;
 
-        // AirConsole player numbers start at 0, so controllerNumber_ - 1. The box only becomes
-        // active if a saved account has exactly the player's nickname; otherwise nothing changes.
+        // AirConsole player numbers start at 0, so controllerNumber_ - 1. A phone's box only
+        // becomes active if a saved account has exactly the player's nickname; the keyboard has no
+        // nickname and picks its account in the box.
         string nickname = NDream.AirConsole.AirConsole.instance.GetNickname(NDream.AirConsole.AirConsole.instance.ConvertPlayerNumberToDeviceId(controllerNumber_ - 1));
         ACDebug.instance.AddText("Joining with Nickname: " + nickname, true);
         AccountManager.LoadAccounts();
@@ -101,6 +102,9 @@ public class PlayerBox_V2 : MonoBehaviour {
         if (foundAccount != null) {
             playerAccount = foundAccount;
             ChangeStateTo(PlayerBoxState.SIGNEDIN);
+            boxActive = true;
+        } else if (controllerNumber_ == 0) {
+            ChangeStateTo(PlayerBoxState.CHOOSEACCOUNT);
             boxActive = true;
         }
     }

@@ -74,6 +74,15 @@ public class PlayerSelectionManager_V2 : MonoBehaviour {
 					SignInPlayer(0);
 				}
 			}
+
+			// Smartphones (controller 9) sign in by their id when they press A.
+			if(SmartphoneManager.connectedSmartphones != null){
+				foreach(SmartphoneController phone in SmartphoneManager.connectedSmartphones){
+					if(phone.buttonA && !MenuGlobals.menuManager.playerSelectionOptions_Manager.optionsOpened && System.Array.Find(playerBoxes, box => box.boxActive && box.controllerNumber == 9 && box.controllerId == phone.controllerId) == null){
+						SignInPlayer(phone.controllerId);
+					}
+				}
+			}
 		}
 
 		// The first free box shows the press-start prompt and every other inactive box is blanked.

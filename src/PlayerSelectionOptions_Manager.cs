@@ -75,9 +75,11 @@ public class PlayerSelectionOptions_Manager : MonoBehaviour {
 		// the panel.
 		for(int i = 1; i <= 8; i++){
 			if(InputSurrogate.Instance.GetButtonDown(i-1, ControlButtons.Start)){
+				startPressed		= true;
 			}
 
 			if(InputSurrogate.Instance.GetButtonDown(i-1, ControlButtons.B)){
+				cancelPressed		= true;
 			}
 
 			widthValue				+= InputSurrogate.Instance.GetAxis(i-1, ControlAxes.LeftHorizontal);
@@ -85,12 +87,15 @@ public class PlayerSelectionOptions_Manager : MonoBehaviour {
 		}
 
 		if(Input.GetKeyDown(KeyCode.Return)){
+			startPressed			= true;
 		}
 
 		if(Input.GetKeyUp(KeyCode.Backspace)){
+			cancelPressed			= true;
 		}
 
 		if(Input.GetKeyUp(KeyCode.Escape)){
+			cancelPressed			= true;
 		}
 
 		if(Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow)){

@@ -110,8 +110,8 @@ public class ProfileList : MonoBehaviour
 				profile.GetComponent<ListElement>().connectedUp = previousElement;
 				previousElement.connectedDown = profile.GetComponent<ListElement>();
 				
-				// The last account wraps back to the first, closing the loop; the new-account
-				// entry stays outside it.
+				// The last account wraps back to the first; the new-account entry is put between
+				// them after the loop.
 				if(i == AccountManager.accounts.Count - 1)
 				{
 					firstElement.GetComponent<ListElement>().connectedUp = profile.GetComponent<ListElement>();
@@ -122,6 +122,14 @@ public class ProfileList : MonoBehaviour
 			previousElement = profile.GetComponent<ListElement>();
 
 				
+		}
+
+		if(AccountManager.accounts.Count > 0)
+		{
+			newAccountElement.connectedUp = previousElement;
+			newAccountElement.connectedDown = firstElement;
+			previousElement.connectedDown = newAccountElement;
+			firstElement.connectedUp = newAccountElement;
 		}
 	}
 }

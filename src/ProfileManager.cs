@@ -42,9 +42,32 @@ public class ProfileManager : MonoBehaviour
 	{
 		yield return null;
 		Users.UsersManager.RefreshUsersList();
-		// With nobody signed in, play goes on with the data already held.
-		if (Users.UsersManager.IsSomeoneSignedIn)
-			DataManager.Instance.Load();
+		bool signedIn = Users.UsersManager.IsSomeoneSignedIn;
+		StartScreen start = FindObjectOfType<StartScreen>();
+		// A load that fails asks to retry or to go on without saving.
+		while (signedIn && !DataManager.Instance.Load() && start != null)
+		{
+			LoadingDataScreen prompt = start.loadingDataScreen.GetComponent<LoadingDataScreen>();
+			prompt.gameObject.SetActive(true);
+			prompt.PromptUser();
+			while (prompt.gameObject.activeSelf)
+				yield return null;
+			if (!prompt.retryLoad)
+			{
+				playingWithoutSaving = true;
+				break;
+			}
+		}
 		processing = false;
+		MenuManager menu = MenuGlobals.menuManager;
+		if (menu == null)
+			yield break;
+		menu.userProfileDisplay.UpdateUser();
+		// With nobody signed in, the notice leads back to the title, once the caller has taken its step.
+		if (!signedIn)
+		{
+			yield return null;
+			menu.notSignedIn.Activate();
+		}
 	}
 }

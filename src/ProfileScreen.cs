@@ -29,7 +29,7 @@ public class ProfileScreen : MonoBehaviour
 	/// <summary>
 	/// Applies the symbol once when the menu opens, before the first Update.
 	/// </summary>
-	void InitializeMenuList()
+	void InitiliazeMenuList()
 	{
 		if(GetComponent<MenuList>().previousMenu.selectedElement)
 		{

@@ -4,11 +4,7 @@ public class ResolutionListElement : MonoBehaviour
 {
 	public int resolutionIndex;
 
-	/// <summary>
-	/// resolutionIndex must already be set when Awake runs, or the match is checked against index
-	/// 0.
-	/// </summary>
-	void Awake()
+	void Start()
 	{
 		if(Screen.width == Screen.resolutions[resolutionIndex].width && Screen.height == Screen.resolutions[resolutionIndex].height)
 		{

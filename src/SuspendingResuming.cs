@@ -13,6 +13,7 @@ public class SuspendingResuming : MonoBehaviour {
     void Suspending()
     {
         // You should save the game at this time.
+        DataManager.Instance.Save();
     }
 
     // When the "Suspending" function happens, you have only a few seconds to run your code.

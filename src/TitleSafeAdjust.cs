@@ -10,6 +10,7 @@ public class TitleSafeAdjust : MonoBehaviour
 
     private void UpdateValue()
     {
+        UpdateZoom(float.Parse(DataManager.Instance.GetString("DisplayArea", "0.5")));
     }
 
     void Start()
@@ -18,9 +19,15 @@ public class TitleSafeAdjust : MonoBehaviour
 
     void Update()
     {
+        if (receivedNewValue)
+        {
+            receivedNewValue = false;
+            UpdateValue();
+        }
     }
 
     public void UpdateZoom(float zoomAmount)
     {
+        GetComponent<Camera>().orthographicSize = Mathf.Lerp(maxSize, minSize, zoomAmount);
     }
 }

@@ -26,6 +26,7 @@ public class UserProfileDisplay : MonoBehaviour
 		// Waits one frame so the localization table is filled before lookup.
 		yield return 0;
 		gamerTagText.text = (string)LocalizationManager.gameTextHashTable["xbox_notSignedIn"];
+		Show();
 	}
 
 	void Update()
@@ -42,14 +43,18 @@ public class UserProfileDisplay : MonoBehaviour
 	
 	public void Show()
 	{
+		visible = true;
+		UpdateUser();
 	}
 	
 	public void Hide()
 	{
+		visible = false;
 	}
 
 	public void UpdateUser()
 	{
+		gamerTagText.text = UsersManager.IsSomeoneSignedIn ? UsersManager.Users[0].GameDisplayName : (string)LocalizationManager.gameTextHashTable["xbox_notSignedIn"];
 	}
 
 	void RequestGamerPic()

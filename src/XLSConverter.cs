@@ -187,9 +187,8 @@ public class XLSConverter : MonoBehaviour
 			// Column 0 of the sheet holds the key, shared by every language.
 			gameTextDataTable = excelReader.readXLS(Application.dataPath + "/Localization/Localization.xls");
 			
-			// The row count is fixed at 365; a sheet with fewer rows throws, and rows past 365 are
-			// dropped.
-			for(int x=0;x<365;x++){
+			// Every row of the sheet is converted.
+			for(int x=0;x<gameTextDataTable.Rows.Count;x++){
 				for(int i=0;i<languageNames.Length;i++){			
 					// Each row yields one Add per language, e.g. row 0 gives five lines, English
 					// to German. Cell text is inserted unescaped, so a quote in a cell breaks the
@@ -204,8 +203,9 @@ public class XLSConverter : MonoBehaviour
 			}
 			
 			// The generated Start ends by calling Initialize, so the tables exist before the
-			// language is chosen. The finished string is only held in file.
+			// language is chosen. The finished source is written beside the sheet.
 			file += "\n		MenuGlobals.menuManager.localizationManager.Initialize();\n	}\n}";
+			System.IO.File.WriteAllText(Application.dataPath + "/Localization/LocalizationHashMaps.cs", file);
 		}
 	}
 }

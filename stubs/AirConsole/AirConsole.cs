@@ -18,6 +18,7 @@ namespace NDream.AirConsole
         public OnAdComplete onAdComplete;
         public OnGameEnd onGameEnd;
         public bool defaultUIVisible = true;
+        public bool adAvailable;
 
         readonly List<int> controllers = new List<int>();
         readonly Dictionary<int, string> nicknames = new Dictionary<int, string>();
@@ -63,7 +64,15 @@ namespace NDream.AirConsole
 
         public void ShowDefaultUI(bool visible) => defaultUIVisible = visible;
 
-        public void ShowAd() => onAdComplete?.Invoke(false);
+        public void ShowAd()
+        {
+            if (adAvailable)
+                onAdShow?.Invoke();
+            else
+                onAdComplete?.Invoke(false);
+        }
+
+        public void EndAd() => onAdComplete?.Invoke(true);
 
         public List<object> MessagesTo(int deviceId)
         {

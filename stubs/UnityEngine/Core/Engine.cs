@@ -274,7 +274,8 @@ namespace UnityEngine
 
         static void Pass(string name, bool start = false)
         {
-            foreach (var b in behaviours.ToArray())
+            // A behaviour enabled during a pass joins from the next one, as the engine's update lists do.
+            foreach (var b in behaviours.Where(b => start || b.onEnabled).ToArray())
             {
                 if (b.destroyed || !b.onEnabled || b.started != !start) continue;
                 if (start) b.started = true;
