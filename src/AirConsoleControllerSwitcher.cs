@@ -26,7 +26,7 @@ public class AirConsoleControllerSwitcher : MonoBehaviour
             ACDebug.instance.AddText(screenNumber == 0 ? "menu" : "game", true);
             AirConsole.instance.Broadcast(screenNumber == 0 ? "menu" : "game");
             InputSurrogate.Instance.currentScreen = screenNumber == 0 ? "menu" : "game";
-            // Screen 0 means the menu with d-pad input; any other number means the game with tilt
+            // Screen 0 means the menu with d-pad input; any other number means the game with joystick
             // input.
             InputSurrogate.Instance.currentControlMode = screenNumber == 0 ? ControlMode.Dpad : ControlMode.Joystick;
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives the editing cursor through four states: NONE moves only, BRUSH places single tiles,
+/// Drives the editing cursor through four states: CURSOR moves only, BRUSH places single tiles,
 /// BRUSHBOX fills a rectangle and DELETEBOX clears one.
 /// </summary>
 public class ArenaCursorControl : MonoBehaviour

@@ -138,7 +138,7 @@ public class ChallengeMenu_Box : MonoBehaviour
 
         //Determine medal:
         if ((currentScore >= medalScores[2] && scoreType == Challenge.ScoreType.HIGHSCORE) || (currentScore <= medalScores[2] && scoreType == Challenge.ScoreType.LOWSCORE)){
-            // For TIME a negative score, including the -1 "no score" marker, passes every "<="
+            // For LOWSCORE a negative score, including the -1 "no score" marker, passes every "<="
             // test, so this guard shows no medal instead of the top one.
             if (currentScore >= 0){
                 bestScoreMedals[3].SetActive(true);

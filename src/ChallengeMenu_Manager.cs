@@ -343,7 +343,7 @@ public class ChallengeMenu_Manager : MonoBehaviour
 		
 		for (int i = 0; i < challengeBoxes.Length; i++)
 		{
-			// Medal tier from best score: higher is better for HIGHSCORE and lower for SPEEDRUN.
+			// Medal tier from best score: higher is better for HIGHSCORE and lower for LOWSCORE.
 			// medalScores[2] is the top tier; scores below 0 never earn a medal, and a locked
 			// score (-2) shows its own material.
 			var mcs = AccountManager.accounts[currentlySelectedAccount].challengeScores[i];

@@ -133,7 +133,7 @@ public class ChallengeOver_Info : MonoBehaviour
         }
 
         // No reward is shown when none is configured, when the gold threshold is missed (below it
-        // for high score, above it for time trial), or when the reward key is already stored as
+        // for high score, above it for low score), or when the reward key is already stored as
         // "1".
         if (ChallengeManager.currentChallenge.rewardText == string.Empty || 
             (((ChallengeManager.challengeScore + ChallengeManager.challengeBonus) < ChallengeManager.currentChallenge.medalScores[2] && ChallengeManager.currentChallenge.scoreType == Challenge.ScoreType.HIGHSCORE) ||
@@ -193,7 +193,7 @@ public class ChallengeOver_Info : MonoBehaviour
                     newHighScore = true;
                 }
 
-                // High-score challenges keep the larger total; time trials keep the smaller one.
+                // High-score challenges keep the larger total; low-score ones keep the smaller one.
                 if (ChallengeManager.currentChallenge.scoreType == Challenge.ScoreType.HIGHSCORE)
                 {
                     if ((ChallengeManager.challengeScore + ChallengeManager.challengeBonus) > AccountManager.accounts[i].challengeScores[((int)ChallengeManager.currentChallenge.challengeType)])

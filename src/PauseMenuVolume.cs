@@ -81,6 +81,8 @@ public class PauseMenuVolume : MonoBehaviour
             VolumeManager.musicVolume += amount;
             VolumeManager.musicVolume = Mathf.Clamp(VolumeManager.musicVolume, 0, 1);
         }
+        DataManager.Instance.SetString("MusicVolume", VolumeManager.musicVolume.ToString());
+        DataManager.Instance.SetString("EffectsVolume", VolumeManager.effectsVolume.ToString());
 
         if (amount < 0)
         {

@@ -446,6 +446,22 @@ public class ArenaCreatorTests : EngineTest
         DataManager.Instance.SetString("NumCustomLevels", "2");
     }
 
+    [Fact]
+    public void J46_AStoredArenaStringIsReadBackTileForTileOrRejected()
+    {
+        CustomArena small = new CustomArena(3, 4) { arenaName = "Tiny", published = true };
+        for (int i = 0; i < 9; i++)
+            small.tileArray[i / 3, i % 3] = new ArenaTile((TT)(i + 4), (ArenaTile.TileColor)i, 0, (ArenaTile.Direction)(i % 4));
+        string text = small.GenerateString();
+        Assert.Equal("3;Tiny;This is a tagline;1;2;4;4;0;1;%&'()*+,-;!\"#$%&'();!\"#$!\"#$!", text);
+        CustomArena read = new CustomArena(0, 0);
+        read.InterpretString(text);
+        Assert.True(Enumerable.Range(0, 9).All(i => read.tileArray[i / 3, i % 3].EqualTo(small.tileArray[i / 3, i % 3])));
+        Assert.Equal(("Tiny", 4, true), (read.arenaName, read.arenaIndex, read.published));
+        Assert.Throws<FormatException>(() => read.InterpretString(text.Remove(text.Length - 1)));
+        Assert.Throws<FormatException>(() => read.InterpretString(text.Remove(text.Length - 1) + "%"));
+    }
+
     string[] Listed => menus.arenaList.listElements.Select(e => e.elementTitleText.text).ToArray();
 
     [Fact]

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using NDream.AirConsole;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
@@ -20,7 +22,7 @@ public class ChallengeTests : EngineTest
 		ChallengeMenu_Manager.currentControllerNumber = 0;
 		ChallengeManager.accountNumber = 0;
 		ChallengeManager.challengeBonus = 0;
-		AccountManager.accounts = new System.Collections.Generic.List<Account>();
+		AccountManager.accounts = new List<Account>();
 	}
 
 	static TextMesh Text(string name, GameObject parent) => Make(name, parent).AddComponent<TextMesh>();
@@ -155,6 +157,7 @@ public class ChallengeTests : EngineTest
 		Press(KeyCode.Space);
 		Assert.Equal(ChallengeMenu_Manager.MenuState.CHALLENGESELECTION, m.currentState);
 		Assert.Equal("N/A", Box(m, 0).bestScoreNumber.GetComponent<TextMesh>().text);
+		Assert.True(Box(m, 0).bestScoreMedals[0].activeSelf);
 		Assert.Same(medalMaterials[0], m.miniMedals[1].GetComponent<Renderer>().sharedMaterial);
 		Press(KeyCode.D);
 		Wait();
@@ -229,7 +232,7 @@ public class ChallengeTests : EngineTest
 		Assert.Empty(scenes);
 
 		AccountManager.CreateNewAccount("Ann");
-		PlayerSelectionManager_V2.players = new System.Collections.Generic.List<PlayerData> { new PlayerData(false, 0, 0, 0) { account = AccountManager.accounts[0] } };
+		PlayerSelectionManager_V2.players = new List<PlayerData> { new PlayerData(false, 0, 0, 0) { account = AccountManager.accounts[0] } };
 		ChallengeMatch_Manager.challengeMatch = false;
 		ChallengeOver_Info o = Finish(Challenge.ChallengeType.TARGETPRACTICE, 12, Challenge.ScoreType.HIGHSCORE, medals[1]);
 		Assert.Equal("Challenge Complete", o.challengeTitle.GetComponent<TextMesh>().text);
@@ -262,7 +265,7 @@ public class ChallengeTests : EngineTest
 		AccountManager.CreateNewAccount("Ann").challengeScores = Enumerable.Range(0, 10).Select(k => k <= box ? -1 : -2).ToArray();
 		AccountManager.SaveAccounts();
 		BuildMenu();
-		phone = NDream.AirConsole.AirConsole.instance.Connect("Ann");
+		phone = AirConsole.instance.Connect("Ann");
 		Press(KeyCode.Space);
 		for (int i = 0; i < box; i++)
 		{
@@ -351,8 +354,8 @@ public class ChallengeTests : EngineTest
 	static TargetPractice_Generator Generator(GameObject root, GameObject holder)
 	{
 		TargetPractice_Generator g = holder.AddComponent<TargetPractice_Generator>();
-		g.arenaElements = new System.Collections.Generic.List<TargetPractice_ArenaElement>();
-		g.pucks = new System.Collections.Generic.List<TargetPractice_Puck>();
+		g.arenaElements = new List<TargetPractice_ArenaElement>();
+		g.pucks = new List<TargetPractice_Puck>();
 		g.playerLine = Part("PlayerLine", root, 3, 10, "TargetPracticeObstruction");
 		g.playerLine.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 20);
 		g.playerLineStart = Part("Start", root, 3, 0);
@@ -416,7 +419,7 @@ public class ChallengeTests : EngineTest
 		g.targets[0].SendMessage("OnTriggerEnter2D", puck.GetComponent<Collider2D>());
 		Assert.Equal(4, g.targets.Count);
 
-		gm.guiTimer.timeLeft = 1;
+		gm.guiTimer.timeLeft = 1; // the minute and a half passes
 		Host.RunSeconds(1.1f);
 		Assert.True(gm.roundOver);
 		UntilOverlay(gm);
@@ -576,9 +579,9 @@ public class ChallengeTests : EngineTest
 
 	void TapA()
 	{
-		NDream.AirConsole.AirConsole.instance.Send(phone, "{\"Button\":0,\"State\":0}");
+		AirConsole.instance.Send(phone, "{\"Button\":0,\"State\":0}");
 		Host.Frame();
-		NDream.AirConsole.AirConsole.instance.Send(phone, "{\"Button\":0,\"State\":1}");
+		AirConsole.instance.Send(phone, "{\"Button\":0,\"State\":1}");
 		Host.Frame();
 	}
 
