@@ -159,6 +159,8 @@ public class ACGameSelectManager : MonoBehaviour
 
         MenuGlobals.menuManager.playerSelectionOptions_Manager.numTeam0AIScroller.currentValue = finalTeamOneAI;
         MenuGlobals.menuManager.playerSelectionOptions_Manager.numTeam1AIScroller.currentValue = finalTeamTwoAI;
+        MenuGlobals.menuManager.playerSelectionOptions_Manager.team0AIDifficultyScroller.currentValue = InputSurrogate.Instance.matchSettings.teamOneAIDifficulty;
+        MenuGlobals.menuManager.playerSelectionOptions_Manager.team1AIDifficultyScroller.currentValue = InputSurrogate.Instance.matchSettings.teamTwoAIDifficulty;
 
         // chosenArena indexes arenaNames, so the array must hold at least as many names as the
         // arena range.

@@ -140,6 +140,7 @@ public class PlayerSelectionTests : EngineTest
 			ring[(i + 1) % 4].scrollerAbove = ring[i];
 		}
 		menu.acGameSelectManager = panel.AddComponent<ACGameSelectManager>();
+		panel.AddComponent<AIDifficultyManager>().teamScrollers = new[] { options.team0AIDifficultyScroller, options.team1AIDifficultyScroller };
 		panel.SetActive(true);
 
 		Host.Frame();
@@ -387,6 +388,8 @@ public class PlayerSelectionTests : EngineTest
 		Assert.Equal(PlayerSelectionManager_V2.players[3].account.name.ToUpper(), PlayerSelectionManager_V2.players[3].account.name);
 		Host.Frame();
 		Assert.Equal(new[] { "PlayerSelection", "Arena3D" }, scenes);
+		Assert.Equal(new[] { 2, 0 }, AIDifficultyManager.skill_shooting);
+		Assert.Equal(new[] { 2, 0 }, AIDifficultyManager.skill_goaltending);
 	}
 
 	[Fact]
