@@ -33,12 +33,6 @@ public class AccountTests : EngineTest
 		AIDifficultyManager.skill_shooting = null;
 	}
 
-	public override void Dispose()
-	{
-		AccountManager.accounts = new List<Account>();
-		base.Dispose();
-	}
-
 	[Fact]
 	public void CreateProfilesWithTheLetterWheelAndSymbolPicker()
 	{

@@ -23,6 +23,7 @@ public abstract class EngineTest : IDisposable
 		Host.Log = log.Add;
 		Host.SceneLoaded += scenes.Add;
 		Users.UsersManager.Clear();
+		AccountManager.accounts = new List<Account>();
 	}
 
 	/// <summary>
