@@ -547,8 +547,8 @@ public class MenuTests : EngineTest
 		Assert.Equal("Ann", display.gamerTagText.text);
 	}
 
-	[Fact]
-	public void AFailedLoadOffersRetryAndTheRetryLoads()
+	// Ann signs in over a save that can't be read.
+	void SignInOverABrokenSave()
 	{
 		Users.UsersManager.AddUser("Ann");
 		PlayerPrefs.SetString("DataManager", "{broken");
@@ -556,6 +556,12 @@ public class MenuTests : EngineTest
 		BuildMainMenu();
 		Host.Frame();
 		PressButton("Y_ALL");
+	}
+
+	[Fact]
+	public void AFailedLoadOffersRetryAndTheRetryLoads()
+	{
+		SignInOverABrokenSave();
 		Wait(1f);
 		Assert.True(loading.gameObject.activeSelf);
 		Assert.True(loading.loadingObject.GetChild(0).gameObject.activeSelf);
@@ -585,12 +591,7 @@ public class MenuTests : EngineTest
 	[Fact]
 	public void ContinuingWithoutSavingAfterAFailedLoadLeavesTheSaveUntouched()
 	{
-		Users.UsersManager.AddUser("Ann");
-		PlayerPrefs.SetString("DataManager", "{broken");
-		StartScreen.firstTime = false;
-		BuildMainMenu();
-		Host.Frame();
-		PressButton("Y_ALL");
+		SignInOverABrokenSave();
 		Wait(2.1f);
 		Assert.True(loading.menuObject.GetChild(1).gameObject.activeSelf);
 		int phone = AirConsole.instance.Connect("Ann");
