@@ -111,6 +111,7 @@ public class CarouselList : MonoBehaviour {
 		if (buttons.Count > 0) {
 			DePopulate();
 		}
+		selectedButtonIndex = 0;
 		
 		for (int i = 0; i < objList.Count; i++) {
 			

@@ -8,6 +8,11 @@ public class ControllerWait : MonoBehaviour
     private bool waiting;
     public bool profileWait;
 
+    void OnEnable()
+    {
+        StartCoroutine(WaitForPress());
+    }
+
     void Update()
     {
         if(waiting)

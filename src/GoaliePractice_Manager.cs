@@ -22,6 +22,7 @@ public class GoaliePractice_Manager : MonoBehaviour {
 		// The component removes itself unless the active challenge is a goalie drill, so it can
 		// sit in every arena scene.
 		if (!(ChallengeManager.currentChallenge.challengeType == Challenge.ChallengeType.GOALIEPRACTICE && ChallengeManager.isInChallenge)) {
+			enabled = false;
 			Destroy (gameObject);
 			return;
 		}

@@ -82,8 +82,6 @@ public class ProfileList : MonoBehaviour
 			// length.
 			profile.GetComponent<ProfileListElement>().darkSymbol = this.darkSymbols[AccountManager.accounts[i].symbol];
 			profile.GetComponent<ProfileListElement>().lightSymbol = this.lightSymbols[AccountManager.accounts[i].symbol];
-			
-			profile.GetComponent<ProfileListElement>().UpdateSymbols();
 
 			float localScale = Map.map(aspectRatio, 1.77777f, 1, 0.1f, 0.1f);
 			profile.transform.localScale = Vector3.one * localScale;
@@ -118,6 +116,9 @@ public class ProfileList : MonoBehaviour
 					profile.GetComponent<ListElement>().connectedDown = firstElement;
 				}
 			}
+
+			// After the first row becomes selected, so the selected row shows its light symbol.
+			profile.GetComponent<ProfileListElement>().UpdateSymbols();
 
 			previousElement = profile.GetComponent<ListElement>();
 

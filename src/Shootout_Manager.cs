@@ -22,6 +22,7 @@ public class Shootout_Manager : MonoBehaviour {
 		// Removes itself unless the active challenge is a shootout.
 		if (!(ChallengeManager.currentChallenge.challengeType == Challenge.ChallengeType.SHOOTOUT && ChallengeManager.isInChallenge)) {
 
+			enabled = false;
 			Destroy (gameObject);
 			return;
 

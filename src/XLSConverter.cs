@@ -191,9 +191,10 @@ public class XLSConverter : MonoBehaviour
 			for(int x=0;x<gameTextDataTable.Rows.Count;x++){
 				for(int i=0;i<languageNames.Length;i++){			
 					// Each row yields one Add per language, e.g. row 0 gives five lines, English
-					// to German. Cell text is inserted unescaped, so a quote in a cell breaks the
-					// generated source.
-					string textLine = "		hashTable_" + languageNames[i] + ".Add(\"" + gameTextDataTable.Rows[x][gameTextDataTable.Columns[0].ColumnName] + "\", \"" + gameTextDataTable.Rows[x][languageNames[i]]	+ "\");\n";
+					// to German. Backslash and quote are escaped so the generated literals compile.
+					string key = gameTextDataTable.Rows[x][gameTextDataTable.Columns[0].ColumnName].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"");
+					string text = gameTextDataTable.Rows[x][languageNames[i]].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"");
+					string textLine = "		hashTable_" + languageNames[i] + ".Add(\"" + key + "\", \"" + text	+ "\");\n";
 								
 					for(int j=0;j<unicodeCharacters.Count;j++){
 						textLine = textLine.Replace(unicodeCharacters[j], unicodeEscapes[j]);

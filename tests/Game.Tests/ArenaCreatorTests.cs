@@ -825,11 +825,22 @@ public class ArenaCreatorTests : EngineTest
         UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(page.firstSelected);
         Host.Frame();
 
-        // The menu has focus: the stick walks the category carousel, which refills the brush carousel.
+        // The menu has focus: the stick walks the selected carousel; a category refills the brush carousel from its first entry.
+        UnityEngine.EventSystems.EventSystem events = UnityEngine.EventSystems.EventSystem.current;
+        events.SetSelectedGameObject(carousel.brushSelect.gameObject);
+        Stick("Horizontal_ALL", 1);
+        events.SetSelectedGameObject(page.firstSelected);
         Stick("Horizontal_ALL", 1);
         Assert.Equal((1, 1), (carousel.categorySelect.GetSelectedIndex(), carousel.brushSelect.layoutGroup.childCount));
+        events.SetSelectedGameObject(carousel.brushSelect.gameObject);
+        Stick("Horizontal_ALL", 1);
+        Assert.Equal(ObjectType.Wall, Assert.Single(UnityEngine.Object.FindObjectsOfType<ArenaObject>()).properties.type);
+        events.SetSelectedGameObject(page.firstSelected);
         Stick("Horizontal_ALL", -1);
         Assert.Equal(2, carousel.brushSelect.layoutGroup.childCount);
+        events.SetSelectedGameObject(carousel.brushSelect.gameObject);
+        Stick("Horizontal_ALL", -1);
+        Stick("Horizontal_ALL", -1);
         Assert.Equal(Vector3.zero, manipulator.cursor.position);
 
         // Back hands focus to the editor half a second later; the brush follows the cursor and turns with Y.

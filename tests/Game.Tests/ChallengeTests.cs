@@ -312,6 +312,8 @@ public class ChallengeTests : EngineTest
 	public void J38_TeamColourChallengeCountsGoalsLetIn()
 	{
 		GameManager gm = Play(0);
+		Assert.True(gm.shootoutManager == null && gm.goaliePracticeManager == null);
+		Assert.True(gm.puck.GetComponent<Puck>().carryer == null);
 		Assert.Equal(TeamColor.GLITTER, gm.teams[1].teamColor);
 		Assert.Equal(new[] { 2, 2 }, gm.teams.Select(t => t.members.Count));
 		Assert.True(gm.teams[1].members.All(b => b.AI));
@@ -589,15 +591,7 @@ public class ChallengeTests : EngineTest
 	public void J41_ShootoutCountsGoalsOverTenShots()
 	{
 		GoalArena<ShootoutGoal>("0026_ShootoutArena");
-		GameManager gm = Play(5, m =>
-		{
-			GameObject go = Make("Shootout");
-			go.SetActive(false);
-			m.shootoutManager = go.AddComponent<Shootout_Manager>();
-			m.shootoutManager.goalText = Make("GoalText", go);
-			m.shootoutManager.shotsRemainingText = Text("ShotsRemaining", go);
-			go.SetActive(true);
-		});
+		GameManager gm = Play(5);
 		Shootout_Manager s = gm.shootoutManager;
 		ShootoutGoal goal = gm.currentArena.goals0Parent.GetComponentInChildren<ShootoutGoal>();
 		Collider2D puck = gm.puck.GetComponent<Collider2D>();
@@ -633,15 +627,7 @@ public class ChallengeTests : EngineTest
 	public void J42_GoaliePracticeCountsGoalsLetIn()
 	{
 		GoalArena<GoaliePracticeGoal>("0027_GoalieArena");
-		GameManager gm = Play(7, m =>
-		{
-			GameObject go = Make("GoaliePractice");
-			go.SetActive(false);
-			m.goaliePracticeManager = go.AddComponent<GoaliePractice_Manager>();
-			m.goaliePracticeManager.goalText = Make("GoalText", go);
-			m.goaliePracticeManager.shotsRemainingText = Text("ShotsRemaining", go);
-			go.SetActive(true);
-		});
+		GameManager gm = Play(7);
 		GoaliePractice_Manager g = gm.goaliePracticeManager;
 		GoaliePracticeGoal net = gm.currentArena.goals0Parent.GetComponentInChildren<GoaliePracticeGoal>();
 		Collider2D puck = gm.puck.GetComponent<Collider2D>();

@@ -160,6 +160,10 @@ public static class MatchScene
         gm.pauseMenuManager.enabled = false;
         gm.medalManager = Manager<MedalManager>(root);
         gm.challengeOverInfo = Manager<ChallengeOver_Info>(root);
+        gm.shootoutManager = Manager<Shootout_Manager>(root);
+        gm.shootoutManager.shotsRemainingText = gm.shootoutManager.gameObject.AddComponent<TextMesh>();
+        gm.goaliePracticeManager = Manager<GoaliePractice_Manager>(root);
+        gm.goaliePracticeManager.shotsRemainingText = gm.goaliePracticeManager.gameObject.AddComponent<TextMesh>();
         gm.bloodSplatterManager = Manager<BloodSplatterManager>(root);
         gm.ballFallDummyManager = Manager<BallFallDummyManager>(root);
         gm.ballFallDummyManager.dummies = new List<BallFallDummy>();

@@ -614,7 +614,6 @@ public class MenuTests : EngineTest
 		ControllerWait wait = Add<ControllerWait>("PressA", null);
 		wait.profileWait = true;
 		Host.Frame();
-		wait.StartCoroutine(wait.WaitForPress());
 		int phone = AirConsole.instance.Connect("Ann");
 		Tap(phone, 1);
 		Assert.False(ProfileManager.playingWithoutSaving);

@@ -130,7 +130,7 @@ public class PlatformTests : EngineTest
 		Directory.CreateDirectory(Path.Combine(folder, "Localization"));
 		string[] languages = { "English", "French", "Spanish", "Italian", "German" };
 		IEnumerable<string[]> rows = new[] { new[] { "Key" }.Concat(languages).ToArray() }
-			.Concat(Enumerable.Range(0, 3).Select(r => new[] { "key" + r }.Concat(languages.Select(l => r == 0 && l == "French" ? "Café" : l + r)).ToArray()));
+			.Concat(Enumerable.Range(0, 3).Select(r => new[] { "key" + r }.Concat(languages.Select(l => r == 0 && l == "French" ? "Café" : r == 1 && l == "English" ? "He said \"hi\" \\o/" : l + r)).ToArray()));
 		WriteXlsx(Path.Combine(folder, "Localization", "Localization.xls"), rows);
 		Host.DataPath = folder;
 		try
@@ -143,6 +143,7 @@ public class PlatformTests : EngineTest
 			string[] lines = File.ReadAllLines(Path.Combine(folder, "Localization", "LocalizationHashMaps.cs"));
 			Assert.Contains("		hashTable_French.Add(\"key0\", \"Caf\\u00e9\");", lines);
 			Assert.Contains("		hashTable_German.Add(\"key2\", \"German2\");", lines);
+			Assert.Contains("		hashTable_English.Add(\"key1\", \"He said \\\"hi\\\" \\\\o/\");", lines);
 			Assert.Equal(15, lines.Count(l => l.Contains(".Add(")));
 			Assert.Contains("public class LocalizationHashMaps : MonoBehaviour", lines);
 			Assert.False(converter.convert);
