@@ -29,8 +29,7 @@ public class ACGameSelectManager : MonoBehaviour
         ACDebug.instance.AddText("Match created bool: " +matchCreated.ToString(), true);
 
 
-        // Subscribed here and never removed, so each visit to this scene adds another handler to
-        // the AirConsole event.
+        // Subscribed here and removed in OnDestroy, so each visit to this scene holds one handler.
         AirConsole.instance.onMessage += OnMessage;
 
         // Controllers are told to show the team screen only when arriving from the main menu.
@@ -41,6 +40,11 @@ public class ACGameSelectManager : MonoBehaviour
         }
         InputSurrogate.Instance.currentScreen = "team";
     }
+
+	private void OnDestroy()
+	{
+		AirConsole.instance.onMessage -= OnMessage;
+	}
 
 	void OnMessage(int controllerNumber, JToken data)
 	{

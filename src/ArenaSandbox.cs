@@ -103,9 +103,8 @@ public class ArenaSandbox : MonoBehaviour {
 				
 				if (currentSpace == location) {
 					
-					// Ids are expected to be unique, and the first entry with a matching id is
-					// removed. A child with no matching entry makes FindIndex return -1.
-					objects.RemoveAt(objects.FindIndex(obj => obj.properties.id == current.properties.id));
+					// The entry of this very object is removed; ids are not unique.
+					objects.Remove(current);
 					Destroy(current.gameObject);
 					// One matching cell is enough, so the object is not removed twice.
 					break;

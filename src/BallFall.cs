@@ -29,6 +29,7 @@ public class BallFall : MonoBehaviour
                                                                        transform.position,
                                                                        transform.rotation,
                                                                        GetComponent<Rigidbody2D>().velocity);
+            fallSpeed = 0;
 
             Globals.gameManager.ballFallDummyManager.CreateDummy(snapshot);
             // The snapshot is also stored in this frame's replay state so the fall can be shown

@@ -62,8 +62,8 @@ public class BallShove : MonoBehaviour {
 			// Passes on the shover's own velocity scaled by 18 as a push on the other ball.
 			Vector3 thrustForce = this.GetComponent<Rigidbody2D>().velocity*18;
 			collision2D.gameObject.GetComponent<Rigidbody2D>().AddForce(thrustForce);
-			// Only knocking the carried object loose counts as a check and raises the crowd more.
-			if(collision2D.gameObject.GetComponent<BallData>().carryObject != null){
+			// Only knocking an opponent's carried object loose counts as a check and raises the crowd more.
+			if(collision2D.gameObject.GetComponent<BallData>().carryObject != null && collision2D.gameObject.GetComponent<BallData>().team != this.GetComponent<BallData>().team){
 				collision2D.gameObject.GetComponent<BallHandling>().Drop(collision2D.gameObject.GetComponent<BallData>().carryObject, 0.175f, true);
 				this.GetComponent<BallData>().playerData.checks ++;
 				Globals.gameManager.cheeringManager.actionLevel += 0.2f;

@@ -133,11 +133,12 @@ public class ChallengeOver_Info : MonoBehaviour
         }
 
         // No reward is shown when none is configured, when the gold threshold is missed (below it
-        // for high score, above it for low score), or when the reward key is already stored as
-        // "1".
+        // for high score, above it for low score), when the obstacle course was not completed, or
+        // when the reward key is already stored as "1".
         if (ChallengeManager.currentChallenge.rewardText == string.Empty || 
             (((ChallengeManager.challengeScore + ChallengeManager.challengeBonus) < ChallengeManager.currentChallenge.medalScores[2] && ChallengeManager.currentChallenge.scoreType == Challenge.ScoreType.HIGHSCORE) ||
             (((ChallengeManager.challengeScore + ChallengeManager.challengeBonus) > ChallengeManager.currentChallenge.medalScores[2] && ChallengeManager.currentChallenge.scoreType == Challenge.ScoreType.LOWSCORE)) || 
+            (ChallengeManager.currentChallenge.challengeType == Challenge.ChallengeType.OBSTACLECOURSE && !Globals.gameManager.obstacleCourseManager.courseCompleted) ||
             DataManager.Instance.GetString(ChallengeManager.currentChallenge.rewardKey, "0") == "1"))
         {
             rewardText.text = "---";
@@ -170,6 +171,11 @@ public class ChallengeOver_Info : MonoBehaviour
                     {
                         medalObtained = true;
                     }
+                }
+
+                if (ChallengeManager.currentChallenge.challengeType == Challenge.ChallengeType.OBSTACLECOURSE && !Globals.gameManager.obstacleCourseManager.courseCompleted)
+                {
+                    medalObtained = false;
                 }
 
                 // Reaching bronze unlocks the next challenge slot by turning -2 into -1. This
@@ -236,8 +242,8 @@ public class ChallengeOver_Info : MonoBehaviour
 
         gotAMedal = false;
         
-        // Same bronze test as the save step above, but here an unfinished obstacle course also
-        // counts as failure, so the title can read failed even though the next slot was unlocked.
+        // Same bronze test as the save step above, where an unfinished obstacle course also
+        // counts as failure.
         if (ChallengeManager.currentChallenge.scoreType == Challenge.ScoreType.HIGHSCORE)
         {
             if ((ChallengeManager.challengeScore + ChallengeManager.challengeBonus) >= ChallengeManager.currentChallenge.medalScores[0])

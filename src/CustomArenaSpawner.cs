@@ -664,8 +664,9 @@ public class CustomArenaSpawner : MonoBehaviour {
 						hasSpawnPoint1 = true;
 					}
 					// Markers for spawn points appear only when asked for, so they can be shown in
-					// play as well as in preview.
+					// play as well as in preview; the real spawn made above is tracked first.
 					if (showSpawnPoints) {
+						if (spawnedObject != null) { elements.Add(spawnedObject); }
 						spawnedObject = Instantiate(spawn1PropPrefab, elementPosition, Quaternion.identity) as GameObject;
 					}
 				}
@@ -676,6 +677,7 @@ public class CustomArenaSpawner : MonoBehaviour {
 						hasSpawnPoint2 = true;
 					}
 					if (showSpawnPoints) {
+						if (spawnedObject != null) { elements.Add(spawnedObject); }
 						spawnedObject = Instantiate(spawn2PropPrefab, elementPosition, Quaternion.identity) as GameObject;
 					}
 				}

@@ -117,6 +117,7 @@ public class GoaliePractice_Manager : MonoBehaviour {
 			
 		} else {
 			
+			puckReleased = false;
 			EndGame ();
 			
 		}

@@ -66,14 +66,15 @@ public class HelpMenu : MonoBehaviour
         else
         {
             positionTimer = Mathf.MoveTowards( positionTimer, 0, frameTime * 2 );
+
+            // Disable child elements when off screen
+            if ( Mathf.Approximately( positionTimer, 0 ) )
+            {
+                ToggleChildren( false );
+            }
+
             // Returns early so input is ignored while hidden or sliding out.
             return;
-        }
-
-        // Disable child elements when off screen
-        if ( Mathf.Approximately( positionTimer, 0 ) )
-        {
-            ToggleChildren( false );
         }
 
         // Cycle through help items forwards or backwards

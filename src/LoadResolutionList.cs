@@ -15,14 +15,14 @@ public class LoadResolutionList : MonoBehaviour
 	ListElement firstElement;
 
 	/// <summary>
-	/// Scrolls the list so the selected row stays in view, at 0.666 units per row, only while this
-	/// list's menu is the selected one.
+	/// Scrolls the list so the selected row stays in view, at the rows' own spacing, only while
+	/// this list's menu is the selected one.
 	/// </summary>
 	void Update()
 	{
 		if(menuNavigator.selectedMenu == transform.parent.parent.gameObject.GetComponent<MenuList>())
 		{
-			transform.parent.localPosition = Vector3.Lerp(transform.parent.localPosition, new Vector3(0, menuNavigator.selectedElement.listNum * 0.666f, 0), Time.deltaTime * 30);
+			transform.parent.localPosition = Vector3.Lerp(transform.parent.localPosition, new Vector3(0, menuNavigator.selectedElement.listNum * Map.map((float)Screen.width / (float)Screen.height, 1.77777f, 1, 0.666f, 0.47f), 0), Time.deltaTime * 30);
 		}
 	}
 

@@ -309,7 +309,7 @@ public class LocalizationHashMaps: MonoBehaviour {
 		hashTable_German.Add("color_glitter", "Glanz");
 		hashTable_English.Add("color_toxic", "Toxic");
 		hashTable_French.Add("color_toxic", "Toxique");
-		hashTable_Spanish.Add("color_toxic", "Tossico");
+		hashTable_Spanish.Add("color_toxic", "Tóxico");
 		hashTable_Italian.Add("color_toxic", "Tossico");
 		hashTable_German.Add("color_toxic", "Giftig");
 		hashTable_English.Add("color_strobe", "Strobe");
@@ -324,7 +324,7 @@ public class LocalizationHashMaps: MonoBehaviour {
 		hashTable_German.Add("color_gold", "Gold");
 		hashTable_English.Add("color_fire", "Fire");
 		hashTable_French.Add("color_fire", "Feu");
-		hashTable_Spanish.Add("color_fire", "Fuoco");
+		hashTable_Spanish.Add("color_fire", "Fuego");
 		hashTable_Italian.Add("color_fire", "Fuoco");
 		hashTable_German.Add("color_fire", "Feuer");
 
@@ -2076,7 +2076,7 @@ public class LocalizationHashMaps: MonoBehaviour {
         hashTable_French.Add("xbox_signOut", "Le profil utilisateur actif a été signé sur. <br> Vous allez maintenant être redirigé vers le menu principal pour vous connecter.");
         hashTable_Spanish.Add("xbox_signOut", "El perfil de usuario activo se ha cerrado la sesión. <br> Ahora va a ser redirigido a un menú principal para iniciar sesión.");
         hashTable_Italian.Add("xbox_signOut", "Il profilo utente attivo è stato disconnesso. <br> Ora sarete reindirizzati al menu principale per accedere.");
-        hashTable_German.Add("xbox_signOut", "Die aktive Benutzerprofil wurde abgemeldet. Szmtag Sie werden nun in das Hauptmenü, sich anzumelden umgeleitet werden.");
+        hashTable_German.Add("xbox_signOut", "Die aktive Benutzerprofil wurde abgemeldet. <br> Sie werden nun in das Hauptmenü, sich anzumelden umgeleitet werden.");
         
         //reusables
         hashTable_English.Add("menu_navigate", "Navigate");

@@ -72,11 +72,12 @@ public class MenuAIBox : MonoBehaviour {
 			titleText.color = selectColor;
 			numAIsText.color = selectColor;
 
-			// The underline is switched on here but never switched off in this class.
+			// The underline shows only while the box is selected.
 			underline.SetActive(true);
 		} else {
 			titleText.color = MenuGlobals.menuManager.darkGreyColor;
 			numAIsText.color = MenuGlobals.menuManager.darkGreyColor;
+			underline.SetActive(false);
 		}
 
 		// The title uses the team colour's label, indexed by the colour value, so colorTextMeshes

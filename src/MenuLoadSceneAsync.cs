@@ -43,12 +43,13 @@ public class MenuLoadSceneAsync : MonoBehaviour
 	
 	void Update()
 	{
-		if(MenuGlobals.menuManager.noAIWarning != null)
+		if(MenuGlobals.menuManager != null && MenuGlobals.menuManager.noAIWarning != null)
 		{
 			if(MenuGlobals.menuManager.noAIWarning.open)
 			{
 				if(InputSurrogate.Instance.GetButtonDown(-1, ControlButtons.A) || Input.GetKeyDown(KeyCode.Space))
 				{
+					MenuGlobals.menuManager.noAIWarning.open = false;
 					BeginGame();
 				}
 				else if(InputSurrogate.Instance.GetButtonDown(-1, ControlButtons.B) || Input.GetKeyDown(KeyCode.Escape))

@@ -178,6 +178,11 @@ public class MeshBuilder : MonoBehaviour
     /// </summary>
     public void CreateFinalMesh()
     {
+        // The mesh of an earlier build is released before it is replaced.
+        if (mesh != null)
+        {
+            Destroy(mesh);
+        }
         mesh = new Mesh();
         mesh.name = "LevelMesh";
         mesh.Clear();

@@ -22,8 +22,8 @@ public class PHL_Rotation : MonoBehaviour {
 	    rotationAddition.x -= Input.GetAxis("Mouse Y") * 0.25f;
 	    
 	    for(int i=1; i<=8; i++){
-	        rotationAddition.y += InputSurrogate.Instance.GetAxis(i-1,ControlAxes.LeftVertical);
-	        rotationAddition.x += InputSurrogate.Instance.GetAxis(i-1,ControlAxes.LeftHorizontal);
+	        rotationAddition.y += InputSurrogate.Instance.GetAxis(i-1,ControlAxes.LeftHorizontal);
+	        rotationAddition.x += InputSurrogate.Instance.GetAxis(i-1,ControlAxes.LeftVertical);
         }
 	    
 	    rotationAddition.y = Mathf.Clamp(rotationAddition.y,-4.5f,4.5f);

@@ -65,7 +65,7 @@ public class PathfindingManager : MonoBehaviour {
 	    node.previousNode = previousNode;
 	    
 	    foreach(PathfindingConnection localConnection in node.localConnections){
-	        if(!visitedNodes.Contains(localConnection.nodeB)){
+	        if(!localConnection.connectionBlocked && !visitedNodes.Contains(localConnection.nodeB)){
 	            float tempTentativeDistance = node.tentativeDistance + localConnection.connectionDistance;
 	            // Only the distance is updated here; previousNode is set later when the neighbour
 	            // is itself visited through the edge that reached it.
@@ -85,8 +85,7 @@ public class PathfindingManager : MonoBehaviour {
 	    PathfindingConnection shortestConnection = null;
 	    foreach(PathfindingNode node in visitedNodes){
 	        foreach(PathfindingConnection localConnection in node.localConnections){
-	            // Blocked edges are skipped here, but VisitNode still relaxes distances across
-	            // them.
+	            // Blocked edges are skipped here, as VisitNode relaxes no distance across them.
 	            if(!localConnection.connectionBlocked && !localConnection.nodeB.visited && localConnection.nodeB.tentativeDistance < shortestDistance){
 	                shortestDistance = localConnection.nodeB.tentativeDistance;
 	                shortestConnection = localConnection;
@@ -159,9 +158,7 @@ public class PathfindingManager : MonoBehaviour {
 	        while(backwardsPathList[backwardsPathList.Count-1] != startNode && count < 1000){
 	            backwardsPathList.Add(backwardsPathList[backwardsPathList.Count-1].previousNode);
 	        }
-	        // The start is already last after the walk, so it appears twice at the head of the
-	        // reversed list.
-	        backwardsPathList.Add(startNode);
+	        // The start is already last after the walk, so the reversed list begins with it.
 	        backwardsPathList.Reverse();
 	        finalPath.nodes = backwardsPathList;
 	        

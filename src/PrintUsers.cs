@@ -18,7 +18,7 @@ public class PrintUsers : MonoBehaviour {
             UsersManager.RefreshUsersList();
             for (int i = 0; i < UsersManager.Users.Count; i++)
             {
-                GetComponent<TextMesh>().text += UsersManager.Users[i].GameDisplayName;
+                GetComponent<TextMesh>().text += (i > 0 ? "\n" : "") + UsersManager.Users[i].GameDisplayName;
             }
             // Reset to zero, so any time past three seconds is dropped.
             refreshTimer = 0;

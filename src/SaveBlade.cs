@@ -35,8 +35,9 @@ public class SaveBlade : MonoBehaviour {
 	}
 
 	public void SetVisible (bool v) {
-		// A hide request before three seconds is delayed by the remaining time, then reissued.
-		if (!v && screenTimer <= 3f) {
+		// A hide request before three seconds on screen is delayed by the remaining time, then
+		// reissued; a panel already hidden is hidden at once.
+		if (!v && visible && screenTimer <= 3f) {
 			StartCoroutine(WaitMinimumLength(3f - screenTimer));
 			return;
 		}

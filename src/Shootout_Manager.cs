@@ -82,6 +82,7 @@ public class Shootout_Manager : MonoBehaviour {
 			
 		} else {
 			
+			puckReleased = false;
 			EndGame ();
 			
 		}

@@ -161,7 +161,7 @@ public class TargetPractice_Generator : MonoBehaviour {
             }
             // If the 200 extra attempts still fail, the whole scene is reloaded rather than
             // leaving the round short of targets.
-            if(q >= 200) {
+            if(numPlacedStaticTargets + numPlacedMovingTargets + 3 < 5) {
                 Application.LoadLevel("Arena3D");
             }
         }

@@ -86,7 +86,7 @@ public class PlatformTests : EngineTest
 		Host.RunSeconds(2.9f);
 		Assert.True(string.IsNullOrEmpty(list.text));
 		Host.RunSeconds(0.2f);
-		Assert.Equal("AnnBob", list.text);
+		Assert.Equal("Ann\nBob", list.text);
 		Users.UsersManager.Clear();
 		Users.UsersManager.AddUser("Cy");
 		Host.RunSeconds(3f);
