@@ -129,6 +129,15 @@ public class DLS_Code : MonoBehaviour
 			{
 				if (codeState == 1)
 					codeState++;
+				else if (codeState == 6)
+				{
+					codeState = 0;
+					if (dlsOpen == false)
+					{
+						dlsOpen = true;
+						OpenDLS();
+					}
+				}
 				else
 					codeState = 0;
 			}

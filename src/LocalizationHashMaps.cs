@@ -1372,7 +1372,7 @@ public class LocalizationHashMaps: MonoBehaviour {
 		hashTable_French.Add("menu_49thstreetdesc", "Les compétiteurs ultimes.<br>Tout ton entraînement t'a<br>conduit vers ce moment.");
 		// Each language's line sets its own text and number of line breaks. The value for one
 		// language does not have to match the layout of the others.
-		hashTable_Spanish.Add("menu_49thstreetdesc", "Les pics vous tueront. Les pare-chocs vous<br>feront rebondir. Les boosts de vitesse<br>vous feront accélérer. Avec les bords,<br>vous pouvez tomber. Si vous mourrez, vous réapparaîtrez votre but.");
+		hashTable_Spanish.Add("menu_49thstreetdesc", "Los competidores definitivos.<br>Todo tu entrenamiento te ha<br>llevado a este momento.");
 		hashTable_Italian.Add("menu_49thstreetdesc", "Gli avversari massimi.<br>Tutto l'allenamento è servito<br>per arrivare a questo momento.");
 		hashTable_German.Add("menu_49thstreetdesc", "Die ultimativen Herausforderer.<br>Du hast immer auf diesen<br>Moment hintrainiert.");
 
@@ -1579,7 +1579,7 @@ public class LocalizationHashMaps: MonoBehaviour {
         hashTable_English.Add("menu_challengefailed", "Challenge Failed");
         hashTable_French.Add("menu_challengefailed", "Défi Échec");
         hashTable_Spanish.Add("menu_challengefailed", "Desafío Falló");
-        hashTable_Italian.Add("menu_challengefailed", "Sfida Riuscita");
+        hashTable_Italian.Add("menu_challengefailed", "Sfida Fallita");
         hashTable_German.Add("menu_challengefailed", "Challenge Fehlgeschlagen");
 
         //replay menu

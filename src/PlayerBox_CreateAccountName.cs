@@ -44,6 +44,10 @@ public class PlayerBox_CreateAccountName : MonoBehaviour
 	{
 		playerBox = playerBox_;
 
+		// The selection is reset before the textures are assigned, so the wheel centres the
+		// letter that picking uses.
+		currentlySelectedLetter = 0;
+
 		for (int i = 0; i < letterObjects.Length; i++)
 		{
 			// Slot 2 is the centre of the five visible letters, so slot i shows the letter i-2
@@ -78,11 +82,7 @@ public class PlayerBox_CreateAccountName : MonoBehaviour
 		letterObjects[3].GetComponent<PlayerBox_Letter>().targetSize = 1.0f;
 		letterObjects[4].GetComponent<PlayerBox_Letter>().targetSize = 1.0f;
 
-		// The name and selection are reset after the textures are assigned. The wheel therefore
-		// shows the previous selection until the first scroll, while picking uses index 0.
 		currentName = string.Empty;
-
-		currentlySelectedLetter = 0;
 
 		fadeInTimer = 0.0f;
 		enterNameTitleText.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);

@@ -52,6 +52,8 @@ public class PlayerBox_PickSymbol : MonoBehaviour {
     
     public void Initialize(PlayerBox_V2 playerBox_) {
         playerBox = playerBox_;
+        // Reset before the carousel is filled, so the centred symbol is the one named and saved.
+        currentlySelectedSymbol = 0;
         for (int i = 0; i < symbolObjects.Length; i++){
             // Slot i shows symbol currentlySelectedSymbol + (i - 2), so slot 2 is the selection
             // and slots 0 and 4 are the hidden edges. Example: with 10 textures and selection 0,
@@ -82,10 +84,6 @@ public class PlayerBox_PickSymbol : MonoBehaviour {
         symbolObjects[2].GetComponent<PlayerBox_Letter>().targetSize = 1.333f;
         symbolObjects[3].GetComponent<PlayerBox_Letter>().targetSize = 1f;
         symbolObjects[4].GetComponent<PlayerBox_Letter>().targetSize = 1f;
-
-        // Assigned after the carousel has been filled, so the textures come from whatever
-        // selection was left over. The name text below and the next scroll use 0.
-        currentlySelectedSymbol = 0;
 
         // The symbolNames entries are localization keys, and symbolNames must be at least as long
         // as symbolTextures, because the index wraps over symbolTextures.

@@ -91,10 +91,10 @@ public class ProfileList : MonoBehaviour
 			if(i == 0)
 			{
 				firstElement = profile.GetComponent<ListElement>();
-				SelectMenuElement();
 
 				menuNavigator.selectedMenu.defaultElement = firstElement;
 				menuNavigator.selectedElement = firstElement;
+				SelectMenuElement();
 				
 				if(AccountManager.accounts.Count == 1)
 				{

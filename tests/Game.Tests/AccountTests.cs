@@ -81,6 +81,7 @@ public class AccountTests : EngineTest
 		MenuScene();
 		Press(KeyCode.Return);
 		Assert.Equal(new[] { "[New]", "    AMY", "    ZED" }, Rows());
+		Assert.Equal("AMY", MenuGlobals.menuManager.selectedAccount?.name);
 		Assert.Equal(new[] { light[5], dark[7] }, new[] { RowSymbol(1), RowSymbol(2) });
 		Press(KeyCode.S);
 		Assert.Same(dark[5], RowSymbol(1));

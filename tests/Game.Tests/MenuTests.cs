@@ -498,6 +498,19 @@ public class MenuTests : EngineTest
 		Assert.Equal(0, code.codeState);
 		Assert.Single(log, "Open");
 
+		DLS_Code padCode = Add<DLS_Code>("PadCode", null);
+		padCode.dlsReward = Make("PadReward", null);
+		padCode.dlsReward.SetActive(false);
+		Host.Frame();
+		Axis("Joystick1Y_P2", 1);
+		PressButton("A_P2");
+		Axis("Joystick1Y_P2", 1);
+		Axis("Joystick1Y_P2", 1);
+		PressButton("Y_P2");
+		PressButton("X_P2");
+		PressButton("A_P2");
+		Assert.True(padCode.dlsReward.activeSelf);
+
 		Load("Arena3D");
 		GameObject match = Make("GameManager", null);
 		match.SetActive(false);
