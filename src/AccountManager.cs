@@ -168,9 +168,9 @@ public class AccountManager : MonoBehaviour
             accountString += ",";
             accountString += accounts[i].deaths.ToString();
             accountString += ",";
-            // The float uses the current culture's ToString and is read back with float.Parse; a
-            // decimal comma would add a field.
-            accountString += accounts[i].holdTime.ToString();
+            // The float is written and read back with a dot whatever the culture, so it stays one
+            // field.
+            accountString += accounts[i].holdTime.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             // Layout: name, symbol, 7 stats at 0 to 8, 10 challenge scores at 9 to 18, then 3
             // medal counts at 19 to 21.
@@ -216,7 +216,7 @@ public class AccountManager : MonoBehaviour
                 account.selfGoals = int.Parse(elements[5]);
                 account.checks = int.Parse(elements[6]);
                 account.deaths = int.Parse(elements[7]);
-                account.holdTime = float.Parse(elements[8]);
+                account.holdTime = float.Parse(elements[8], System.Globalization.CultureInfo.InvariantCulture);
 
                 //this is to handle if we don't have challenge scores saved
                 if (elements.Length < 10)

@@ -209,5 +209,6 @@ public class InputDevice : MonoBehaviour
 
 		horizontalAxis = 0;
 		verticalAxis = 0;
+		originPosition = new Vector2(-1, -1);
     }
 }

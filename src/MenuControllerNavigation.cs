@@ -20,8 +20,10 @@ public class MenuControllerNavigation : MonoBehaviour {
 	}
 	
 	public void EnableNavigation (int controller) {
-		// Needs selectedField to be set, or this throws.
-		selectedField.selectionBox.SetActive(true);
+		// Shows the selected field's box when a field is selected.
+		if (selectedField != null) {
+			selectedField.selectionBox.SetActive(true);
+		}
 		MenuControllers.axisMotions[controller].controlEnabled = true;
 	}
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Net.Sockets;
+using System.Globalization;
 
 /// <summary>
 /// Last input state from one phone. Wire format is 14 fields split by ';': ID, movement x and y,
@@ -45,13 +46,13 @@ public class SmartphoneController {
             //Define Initial Values from Incoming String
             string[] buttonValues = controllerIdOrData.Split(';');
             controllerId = buttonValues[0];
-            // float.Parse uses the current culture and throws on a malformed field. A packet with
-            // fewer than 14 fields throws IndexOutOfRange.
-            movementAxis.x = float.Parse(buttonValues[1]);
-            movementAxis.y = float.Parse(buttonValues[2]);
+            // The floats are read with a dot whatever the culture; float.Parse throws on a malformed
+            // field. A packet with fewer than 14 fields throws IndexOutOfRange.
+            movementAxis.x = float.Parse(buttonValues[1], CultureInfo.InvariantCulture);
+            movementAxis.y = float.Parse(buttonValues[2], CultureInfo.InvariantCulture);
             previousMovementAxis = new Vector2(0, 0);
-            flickAxis.x = float.Parse(buttonValues[3]);
-            flickAxis.y = float.Parse(buttonValues[4]);
+            flickAxis.x = float.Parse(buttonValues[3], CultureInfo.InvariantCulture);
+            flickAxis.y = float.Parse(buttonValues[4], CultureInfo.InvariantCulture);
             // Only the exact text "1" counts as true. Any other value is false.
             buttonA = (buttonValues[5] == "1") ? true : false;
             buttonB = (buttonValues[6] == "1") ? true : false;
@@ -71,10 +72,10 @@ public class SmartphoneController {
 
         //Set previous movement axis before creating a new one, so we can compare to see if the player just pressed a direction
         previousMovementAxis = movementAxis;
-        movementAxis.x = float.Parse(buttonValues[1]);
-        movementAxis.y = float.Parse(buttonValues[2]);
-        flickAxis.x = float.Parse(buttonValues[3]);
-        flickAxis.y = float.Parse(buttonValues[4]);
+        movementAxis.x = float.Parse(buttonValues[1], CultureInfo.InvariantCulture);
+        movementAxis.y = float.Parse(buttonValues[2], CultureInfo.InvariantCulture);
+        flickAxis.x = float.Parse(buttonValues[3], CultureInfo.InvariantCulture);
+        flickAxis.y = float.Parse(buttonValues[4], CultureInfo.InvariantCulture);
         buttonA = (buttonValues[5] == "1") ? true : false;
         buttonB = (buttonValues[6] == "1") ? true : false;
         buttonX = (buttonValues[7] == "1") ? true : false;
@@ -94,10 +95,10 @@ public class SmartphoneController {
         string returnString = string.Empty;
         returnString += controllerId + ";";
 
-        returnString += movementAxis.x.ToString() + ";";
-        returnString += movementAxis.y.ToString() + ";";
-        returnString += flickAxis.x.ToString() + ";";
-        returnString += flickAxis.y.ToString() + ";";
+        returnString += movementAxis.x.ToString(CultureInfo.InvariantCulture) + ";";
+        returnString += movementAxis.y.ToString(CultureInfo.InvariantCulture) + ";";
+        returnString += flickAxis.x.ToString(CultureInfo.InvariantCulture) + ";";
+        returnString += flickAxis.y.ToString(CultureInfo.InvariantCulture) + ";";
 
         returnString += ((buttonA) ? "1" : "0").ToString() + ";";
         returnString += ((buttonB) ? "1" : "0").ToString() + ";";

@@ -153,9 +153,9 @@ public class StartScreen : MonoBehaviour
 					for (int i = 1; i <= 8; ++i)
 						if (InputSurrogate.Instance.GetButtonDown(i - 1, ControlButtons.A) || Input.GetKeyDown(KeyCode.Space))
 						{
-							// Gamepad slots are checked from 0 to 7, but the associated pad is
-							// always set to 0 whatever slot pressed.
-							ProfileManager.Instance.associatedGamepadIDX = 0;
+							// Gamepad slots are checked from 0 to 7; the slot that pressed becomes
+							// the associated pad.
+							ProfileManager.Instance.associatedGamepadIDX = i - 1;
 
 							pressable = false;
 

@@ -70,6 +70,11 @@ public class UserProfileDisplay : MonoBehaviour
 
 	void OnGamerPictureReceived(uint hresult, System.IntPtr texture, int userId)
 	{
+		// A failed result (negative HRESULT) shows nothing; else the BGRA pixels fill the texture.
+		if ((int)hresult < 0)
+			return;
+		gamerPic.LoadRawTextureData(texture, gamerPic.width * gamerPic.height * 4);
+		gamerPic.Apply();
 		gamerPicCanvas.GetComponent<Renderer>().material.mainTexture = gamerPic;
 	}
 }

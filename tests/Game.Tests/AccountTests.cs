@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -103,6 +105,17 @@ public class AccountTests : EngineTest
 		Press(KeyCode.Escape);
 
 		Reload();
+		Assert.Equal(Amy + ";" + Zed.Replace("ZED,7,", "ZED,1,"), DataManager.Instance.GetString("UserAccounts", ""));
+
+		// A machine whose culture writes a decimal comma reads and writes the same save.
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			AccountManager.LoadAccounts();
+			AccountManager.SaveAccounts();
+		}
+		finally { Thread.CurrentThread.CurrentCulture = culture; }
 		Assert.Equal(Amy + ";" + Zed.Replace("ZED,7,", "ZED,1,"), DataManager.Instance.GetString("UserAccounts", ""));
 	}
 

@@ -267,6 +267,17 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
+	public void ThePadThatPressesOnTheTitleBecomesTheAssociatedPad()
+	{
+		DataManager.Instance.SetString("SelectedLanguage", "1");
+		BuildMainMenu();
+		Wait(4f);
+		AirConsole.instance.Connect("Ann");
+		Tap(AirConsole.instance.Connect("Bob"), 0);
+		Assert.Equal(1, ProfileManager.Instance.associatedGamepadIDX);
+	}
+
+	[Fact]
 	public void NavigatorMovesOpensAndGoesBackSavingOnlyWhenLeavingOptionsOrProfiles()
 	{
 		StartScreen.firstTime = false;

@@ -1,7 +1,9 @@
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using NDream.AirConsole;
 using UnityEngine;
 using UnityStandIn;
@@ -78,6 +80,16 @@ public class PhoneTests : EngineTest
 		Phones.Send(ann2, "{\"dPad\":0,\"State\":1}");
 		Host.RunFrames(2);
 		Assert.Equal(0f, input.GetAxis(1, ControlAxes.LeftVertical));
+
+		// A phone taking the slot of one that left mid-drag starts its drag from its own first touch.
+		input.currentControlMode = ControlMode.Joystick;
+		Phones.Send(bob, "{\"xCoordinate\":100,\"yCoordinate\":100}");
+		Phones.Disconnect(bob);
+		Phones.Disconnect(ann2);
+		int cy = Phones.Connect("Cy");
+		Phones.Send(cy, "{\"Height\":1000}");
+		Phones.Send(cy, "{\"xCoordinate\":300,\"yCoordinate\":300}");
+		Assert.Equal(0f, input.GetAxis(0, ControlAxes.LeftHorizontal));
 	}
 
 	[Fact]
@@ -175,6 +187,11 @@ public class PhoneTests : EngineTest
 			Assert.Equal("0;p7;-2;-1;-1;0;0;-1", Exchange("p7;0;1;0;0;1;0;0;0;0;0;0;0;0"));
 			Assert.Equal("0;p7,p8;-2,-2;-1;-1;0;0;-1", Exchange("p8;0;0;0;0;0;1;0;0;0;0;0;0;0"));
 			Exchange("p7;-1;0;0;0;0;0;0;0;0;1;0;0;0");
+			// A machine whose culture writes a decimal comma still reads the phone's dot.
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try { Exchange("p8;0.5;0;0;0;0;1;0;0;0;0;0;0;0"); }
+			finally { Thread.CurrentThread.CurrentCulture = culture; }
 		}
 		SmartphoneController p7 = SmartphoneManager.GetControllerByID("p7");
 		Assert.Equal(2, SmartphoneManager.connectedSmartphones.Count);
@@ -182,5 +199,6 @@ public class PhoneTests : EngineTest
 		Assert.Equal(new Vector2(-1, 0), p7.movementAxis);
 		Assert.True(p7.buttonAHeld && !p7.buttonA);
 		Assert.True(SmartphoneManager.GetControllerByID("p8").buttonB);
+		Assert.Equal(new Vector2(0.5f, 0), SmartphoneManager.GetControllerByID("p8").movementAxis);
 	}
 }

@@ -548,6 +548,12 @@ public class PlayerSelectionTests : EngineTest
 		Assert.Same(start, navigation.selectedField);
 		Press(KeyCode.Space);
 		Assert.Equal(new[] { "GameSelection", "Arena3D" }, scenes);
+
+		// A grid that starts with no field selected still enables a controller an earlier grid disabled.
+		navigation.DisableNavigation(1);
+		Make("NextGrid").AddComponent<MenuControllerNavigation>();
+		Host.Frame();
+		Assert.True(MenuControllers.axisMotions[1].controlEnabled);
 	}
 
 	static ListElement Row(GameObject parent, string name, MenuList next)

@@ -145,6 +145,16 @@ namespace UnityEngine
         public Color GetPixel(int x, int y) => px[Math.Max(0, Math.Min(height - 1, y)) * width + Math.Max(0, Math.Min(width - 1, x))];
         public Color[] GetPixels() => (Color[])px.Clone();
         public void SetPixels(Color[] colors) => Array.Copy(colors, px, Math.Min(colors.Length, px.Length));
+
+        // Four bytes a pixel, in BGRA order for BGRA32 and RGBA order otherwise.
+        public void LoadRawTextureData(IntPtr data, int size)
+        {
+            var bytes = new byte[size];
+            System.Runtime.InteropServices.Marshal.Copy(data, bytes, 0, size);
+            bool bgra = format == TextureFormat.BGRA32;
+            for (int i = 0; i + 3 < size && i / 4 < px.Length; i += 4)
+                px[i / 4] = new Color(bytes[bgra ? i + 2 : i] / 255f, bytes[i + 1] / 255f, bytes[bgra ? i : i + 2] / 255f, bytes[i + 3] / 255f);
+        }
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
     }
 
