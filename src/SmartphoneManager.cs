@@ -133,7 +133,7 @@ public class SmartphoneManager : MonoBehaviour {
         if (currentControlSetup == ControlSetup.INGAME) {
             //Time left
             if(GameModeManager.gameMode == GameModeManager.GameMode.TIMED) {
-                gameStateString += Globals.gameManager.guiTimer.timeLeft;
+                gameStateString += Globals.gameManager.guiTimer.timeLeft.ToString(System.Globalization.CultureInfo.InvariantCulture);
             } else {
                 gameStateString += -1;
             }
