@@ -468,6 +468,7 @@ public class PlayerSelectionTests : EngineTest
 	public void TheGridSetupSendsTheFieldsNamedMessagesWithinTheirLimits()
 	{
 		Boot.CreatePersistentObjects();
+		Make("AccountManager").AddComponent<AccountManager>();
 		Application.LoadLevel("GameSelection");
 		Host.Frame();
 		InputSurrogate.Instance.currentControlMode = ControlMode.Dpad;
