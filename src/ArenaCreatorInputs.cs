@@ -31,7 +31,8 @@ public class ArenaCreatorInputs : MonoBehaviour {
 
 	/// <summary>
 	/// Direction flags fire once, then repeat while held. The repeat gap starts at 0.2 s and
-	/// shrinks by 0.2 s per second down to 0.05 s; after 1 s of holding it is 0.05 s.
+	/// shrinks by 0.2 s per second down to 0.05 s; after 1 s of holding it is 0.05 s. Letting go of
+	/// every direction puts it back to 0.2 s.
 	/// </summary>
 	public void Inputs() {
 		upPressed = false;
@@ -55,6 +56,7 @@ public class ArenaCreatorInputs : MonoBehaviour {
 				rightPressed = true;
 				moveHoldTimer = moveHoldFrequency;
 			}
+			if (!upPressed && !downPressed && !leftPressed && !rightPressed) { moveHoldFrequency = moveHoldFrequencyMax; }
 		} else {
 			moveHoldTimer -= Time.deltaTime;
 			// Letting go of every direction clears the timer and resets the repeat rate, so the
@@ -73,10 +75,9 @@ public class ArenaCreatorInputs : MonoBehaviour {
 		xPressed = Input.GetButtonDown("X_ALL");
 		startPressed = (Input.GetKeyDown(KeyCode.Escape) || Input.GetButtonDown("Start_ALL"));
 		selectPressed = (Input.GetKeyDown(KeyCode.Tab) || Input.GetButtonDown("Back_ALL"));
-		// Arrow keys use GetKeyDown, so each press zooms for one frame only; the stick zooms for
-		// as long as it is held.
-		zoomingIn = (Input.GetAxis("Joystick2X_ALL") < -0.3f || Input.GetKeyDown(KeyCode.UpArrow));
-		zoomingOut = (Input.GetAxis("Joystick2X_ALL") > 0.3f || Input.GetKeyDown(KeyCode.DownArrow));
+		// The arrow keys and the stick zoom for as long as they are held.
+		zoomingIn = (Input.GetAxis("Joystick2X_ALL") < -0.3f || Input.GetKey(KeyCode.UpArrow));
+		zoomingOut = (Input.GetAxis("Joystick2X_ALL") > 0.3f || Input.GetKey(KeyCode.DownArrow));
 	}
 
 	float controlsDisplayTimer;

@@ -143,6 +143,7 @@ public class BallHandling : MonoBehaviour {
 					} else {
 						flickAxisDownLength = 0;
 					}
+					previousFlickAxisDownState = SmartphoneManager.GetControllerByID(GetComponent<BallData>().playerData.joystickId).flickAxisDown;
 				}
 				
 				if (chargeShot)  {

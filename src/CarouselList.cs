@@ -55,7 +55,7 @@ public class CarouselList : MonoBehaviour {
 	private void Update() {
 		
 		// if focused
-		if (EventSystem.current.currentSelectedGameObject.transform == transform && hasFocus) {
+		if (EventSystem.current.currentSelectedGameObject == gameObject && hasFocus) {
 						
 			// The stick must pass 0.6 to step and drop below 0.4 to reset. Between the two, a held
 			// stick neither steps nor resets.

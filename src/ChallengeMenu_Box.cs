@@ -87,14 +87,14 @@ public class ChallengeMenu_Box : MonoBehaviour
 			lockObject.SetActive(false);
             // The material is reassigned every frame, so a state change shows the matching colour
             // or greyscale screenshot on the next Update.
-            screenshotObject.GetComponent<Renderer>().material = screenshotMaterialGreyscale;
+            screenshotObject.GetComponent<Renderer>().sharedMaterial = screenshotMaterialGreyscale;
             openCloseTimerTarget = 1.0f;
 		}
 		else if (currentState == BoxState.SELECTED){
 			topHalf.SetActive(true);
 			bottomHalf.SetActive(true);
 			lockObject.SetActive(false);
-            screenshotObject.GetComponent<Renderer>().material = screenshotMaterialColor;
+            screenshotObject.GetComponent<Renderer>().sharedMaterial = screenshotMaterialColor;
             openCloseTimerTarget = 0.0f;
 		}
 
@@ -111,7 +111,7 @@ public class ChallengeMenu_Box : MonoBehaviour
         descriptionText.GetComponent<TextMesh>().color = new Color(1.0f, 1.0f, 1.0f, Map.map(openCloseCurve.Evaluate(openCloseTimer), 0.0f, 1.0f, 1.0f, 0.0f));
         // This alpha is set after the material is swapped above, so it applies to whichever
         // material is current this frame.
-        screenshotObject.GetComponent<Renderer>().material.color = new Color(1.0f, 1.0f, 1.0f, Map.map(openCloseCurve.Evaluate(openCloseTimer), 0.0f, 1.0f, 1.0f, 0.25f));
+        screenshotObject.GetComponent<Renderer>().sharedMaterial.color = new Color(1.0f, 1.0f, 1.0f, Map.map(openCloseCurve.Evaluate(openCloseTimer), 0.0f, 1.0f, 1.0f, 0.25f));
 
         // The title, best score and medals stay half visible while closed, so they remain readable
         // on unselected boxes.

@@ -21,7 +21,7 @@ public class GameCamera : MonoBehaviour {
 				matchOverTimer += Time.deltaTime;
 			}
 			// Bounds start inverted so the first visible ball sets them. If no ball is visible and
-			// the puck is left out, they stay infinite.
+			// the puck is left out, they stay inverted and the camera holds its view.
 			Vector2 min = new Vector2(Mathf.Infinity, Mathf.Infinity);
 			Vector2 max = new Vector2(-Mathf.Infinity, -Mathf.Infinity);
 			foreach(TeamData team in Globals.gameManager.teams){
@@ -82,7 +82,7 @@ public class GameCamera : MonoBehaviour {
 					if(Globals.gameManager.matchOver && matchOverTimer > 1){
 						GetComponent<Camera>().orthographicSize = Mathf.Lerp(GetComponent<Camera>().orthographicSize, Globals.gameManager.currentArena.cameraZoom, Time.deltaTime*lerpSpeed);
 						this.transform.position = Vector3.Lerp(transform.position, new Vector3(Globals.gameManager.currentArena.cameraOffset.x, Globals.gameManager.currentArena.cameraOffset.y-12, -20), Time.deltaTime*lerpSpeed/4);
-					}else{
+					}else if(min.x <= max.x){
 						if(Globals.gameManager.obstacleCourse){
 							// Heights from 5 to 15 map to a size of 7 to 11, never below 7, and
 							// the obstacle course then adds 5.

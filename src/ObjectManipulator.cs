@@ -232,10 +232,11 @@ public class ObjectManipulator : MonoBehaviour {
 				float prevX = data.occupiedSpace[j].x;
 				float prevY = data.occupiedSpace[j].y;
 				
-				// With cos 90° near 0 and sin 90° = 1 this maps (x,y) to (y,-x), e.g. (1,0)
-				// becomes (0,-1). Rounding removes the float error in cos 90°.
-				data.occupiedSpace[j].x = Mathf.RoundToInt( (prevX * Mathf.Cos(90f * Mathf.Deg2Rad)) + (prevY * Mathf.Sin(90f * Mathf.Deg2Rad)) );
-				data.occupiedSpace[j].y = Mathf.RoundToInt( -(prevX * Mathf.Sin(90f * Mathf.Deg2Rad)) + (prevY * Mathf.Cos(90f * Mathf.Deg2Rad)) );
+				// With cos 90° near 0 and sin 90° = 1 this maps (x,y) to (-y,x), the same
+				// counter-clockwise turn as the visual, e.g. (1,0) becomes (0,1). Rounding removes
+				// the float error in cos 90°.
+				data.occupiedSpace[j].x = Mathf.RoundToInt( (prevX * Mathf.Cos(90f * Mathf.Deg2Rad)) - (prevY * Mathf.Sin(90f * Mathf.Deg2Rad)) );
+				data.occupiedSpace[j].y = Mathf.RoundToInt( (prevX * Mathf.Sin(90f * Mathf.Deg2Rad)) + (prevY * Mathf.Cos(90f * Mathf.Deg2Rad)) );
 			}
 		}
 	}

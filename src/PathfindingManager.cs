@@ -77,7 +77,8 @@ public class PathfindingManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// Scans every edge leaving every settled node, a linear search in place of a priority queue.
+    /// Scans every edge leaving every settled node, a linear search in place of a priority queue,
+    /// for the one with the lowest cost through it.
     /// Returns null when no unblocked edge reaches an unvisited node.
     /// </summary>
     public PathfindingConnection FindNextClosestConnection(){
@@ -86,8 +87,8 @@ public class PathfindingManager : MonoBehaviour {
 	    foreach(PathfindingNode node in visitedNodes){
 	        foreach(PathfindingConnection localConnection in node.localConnections){
 	            // Blocked edges are skipped here, as VisitNode relaxes no distance across them.
-	            if(!localConnection.connectionBlocked && !localConnection.nodeB.visited && localConnection.nodeB.tentativeDistance < shortestDistance){
-	                shortestDistance = localConnection.nodeB.tentativeDistance;
+	            if(!localConnection.connectionBlocked && !localConnection.nodeB.visited && node.tentativeDistance + localConnection.connectionDistance < shortestDistance){
+	                shortestDistance = node.tentativeDistance + localConnection.connectionDistance;
 	                shortestConnection = localConnection;
 	            }
 	        }
@@ -138,8 +139,8 @@ public class PathfindingManager : MonoBehaviour {
 	        PathfindingConnection connection = FindNextClosestConnection();
 	        if(connection != null){
 	            if(connection.nodeA != null && connection.nodeB != null){
-	                // The parent is set to the settled end of the chosen edge, which need not be
-	                // the neighbour that gave the lowest tentative distance.
+	                // The parent is set to the settled end of the chosen edge, the cheapest way
+	                // into the new node.
 	                VisitNode(connection.nodeB,connection.nodeA);
 	            }
 	        }else{

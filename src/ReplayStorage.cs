@@ -90,7 +90,7 @@ public class ReplayStorage : MonoBehaviour {
         }
         
         // Clearing the next slot ahead of time lets events for the coming frame be written before
-        // it is captured. Blood splats are not cleared here.
+        // it is captured.
         replayStates[next].bumper = null;
         replayStates[next].boost = null;
         replayStates[next].spikes = false;
@@ -98,5 +98,6 @@ public class ReplayStorage : MonoBehaviour {
         replayStates[next].shove = false;
         replayStates[next].check = null;
         replayStates[next].ballFallDummy = null;
+        replayStates[next].bloodSplatterSnapshot = null;
     }
 }

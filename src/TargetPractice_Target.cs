@@ -29,7 +29,7 @@ public class TargetPractice_Target : MonoBehaviour {
         //See if there are still targets on the field
         bool targetsOnTheField = false;
         for (int i = 0; i < Globals.gameManager.targetPracticeGenerator.targets.Count; ++i) {
-            if (Globals.gameManager.targetPracticeGenerator.targets != null) {
+            if (Globals.gameManager.targetPracticeGenerator.targets[i] != null) {
                 targetsOnTheField = true;
                 break;
             }
@@ -56,7 +56,7 @@ public class TargetPractice_Target : MonoBehaviour {
             //See if there are still targets on the field
             bool targetsOnTheField = false;
             for (int i = 0; i < Globals.gameManager.targetPracticeGenerator.targets.Count; ++i) {
-                if (Globals.gameManager.targetPracticeGenerator.targets != null) {
+                if (Globals.gameManager.targetPracticeGenerator.targets[i] != null) {
                     targetsOnTheField = true;
                     break;
                 }

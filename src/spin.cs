@@ -7,9 +7,9 @@ public class spin : MonoBehaviour
 
     void Update()
     {
-        // Both calls rotate in local space, since Rotate defaults to Space.Self. Speeds are in
-        // degrees per second.
-        transform.Rotate(globalSpeed * Time.deltaTime);
+        // globalSpeed turns about the world axes, localSpeed about the object's own. Speeds are
+        // in degrees per second.
+        transform.Rotate(globalSpeed * Time.deltaTime, Space.World);
         transform.Rotate(localSpeed * Time.deltaTime, Space.Self);
     }
 }

@@ -345,6 +345,25 @@ public class ArenaCreatorTests : EngineTest
         Host.RunSeconds(5);
         HostInput.Clear();
         Assert.Equal((5, 5, "(-45, -45)"), (cursor.xPos, cursor.yPos, cursor.coordinateText.text));
+
+        // A held arrow key zooms for as long as it is held, 8 units a second.
+        HostInput.SetKey(KeyCode.DownArrow, true);
+        Host.RunSeconds(0.5f);
+        HostInput.Clear();
+        Assert.Equal(9, manager.cameraControl.cam.orthographicSize, 1);
+
+        // Letting go just as the repeat gap runs out still resets it: a new hold steps twice in a quarter second.
+        HostInput.SetKey(KeyCode.D, true);
+        Host.RunSeconds(1);
+        while (manager.inputs.moveHoldTimer > 0)
+            Host.Frame();
+        HostInput.Clear();
+        Host.Frame();
+        int from = cursor.xPos;
+        HostInput.SetKey(KeyCode.D, true);
+        Host.RunSeconds(0.25f);
+        HostInput.Clear();
+        Assert.Equal(from + 2, cursor.xPos);
     }
 
     [Fact]
@@ -825,8 +844,13 @@ public class ArenaCreatorTests : EngineTest
         UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(page.firstSelected);
         Host.Frame();
 
-        // The menu has focus: the stick walks the selected carousel; a category refills the brush carousel from its first entry.
+        // With nothing selected (a click on empty space) the carousels wait without error.
         UnityEngine.EventSystems.EventSystem events = UnityEngine.EventSystems.EventSystem.current;
+        events.SetSelectedGameObject(null);
+        Stick("Horizontal_ALL", 1);
+        Assert.DoesNotContain(log, line => line.StartsWith("Error"));
+
+        // The menu has focus: the stick walks the selected carousel; a category refills the brush carousel from its first entry.
         events.SetSelectedGameObject(carousel.brushSelect.gameObject);
         Stick("Horizontal_ALL", 1);
         events.SetSelectedGameObject(page.firstSelected);
@@ -853,11 +877,11 @@ public class ArenaCreatorTests : EngineTest
         PressButton("Submit");
         ArenaObject placed = sandbox.floorContainer.GetComponentInChildren<ArenaObject>();
         Assert.Equal((new Vector3(1, 1, 0), 90f), (placed.transform.position, Mathf.Round(placed.transform.eulerAngles.z)));
-        Assert.Equal(new[] { Vector2.zero, new Vector2(0, -1) }, placed.properties.occupiedSpace);
+        Assert.Equal(new[] { Vector2.zero, new Vector2(0, 1) }, placed.properties.occupiedSpace);
 
         // X removes what covers the cursor cell, here through the turned piece's second cell; an empty cell keeps it.
         Stick("Horizontal_ALL", 1);
-        Stick("Vertical_ALL", -1);
+        Stick("Vertical_ALL", 1);
         PressButton("X_ALL");
         Assert.Equal(1, sandbox.floorContainer.childCount);
         Stick("Horizontal_ALL", -1);
@@ -870,6 +894,6 @@ public class ArenaCreatorTests : EngineTest
         Assert.Equal(0, sandbox.floorContainer.childCount);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<ArenaObject>());
         PressButton("Cancel");
-        Assert.Equal(new Vector3(1, 0, 0), Assert.Single(UnityEngine.Object.FindObjectsOfType<ArenaObject>()).transform.position);
+        Assert.Equal(new Vector3(1, 2, 0), Assert.Single(UnityEngine.Object.FindObjectsOfType<ArenaObject>()).transform.position);
     }
 }

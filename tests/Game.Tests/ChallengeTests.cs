@@ -66,6 +66,8 @@ public class ChallengeTests : EngineTest
 			b.bestScoreTitle = Text("BestScoreTitle", go).gameObject;
 			b.lockText = Text("LockText", go).gameObject;
 			b.screenshotObject = Shown("Screenshot", go);
+			b.screenshotMaterialColor = new Material((Shader)null) { name = "screenshot" + i };
+			b.screenshotMaterialGreyscale = new Material((Shader)null) { name = "screenshotGrey" + i };
 			b.bestScoreMedals = Enumerable.Range(0, 4).Select(k => Shown("Medal" + k, go)).ToArray();
 			m.miniMedals[i] = Shown("MiniMedal" + i, root);
 		}
@@ -159,6 +161,10 @@ public class ChallengeTests : EngineTest
 		Assert.Equal("N/A", Box(m, 0).bestScoreNumber.GetComponent<TextMesh>().text);
 		Assert.True(Box(m, 0).bestScoreMedals[0].activeSelf);
 		Assert.Same(medalMaterials[0], m.miniMedals[1].GetComponent<Renderer>().sharedMaterial);
+		// The open box shows its own colour screenshot, fully opaque, with no copy made each frame.
+		Wait();
+		Assert.Same(Box(m, 0).screenshotMaterialColor, Box(m, 0).screenshotObject.GetComponent<Renderer>().sharedMaterial);
+		Assert.Equal(1f, Box(m, 0).screenshotMaterialColor.color.a);
 		Press(KeyCode.D);
 		Wait();
 		Assert.Equal(ChallengeMenu_Box.BoxState.LOCKED, Box(m, 1).currentState);

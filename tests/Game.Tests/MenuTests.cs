@@ -226,7 +226,11 @@ public class MenuTests : EngineTest
 	public void FirstPressOnTheTitleOpensTheLanguageList()
 	{
 		BuildMainMenu();
+		// The spinner's global speed turns it about the world's z axis, whatever its own tilt.
+		start.spindicator.transform.rotation = Quaternion.Euler(30, 0, 0);
+		start.spindicator.GetComponent<spin>().globalSpeed = new Vector3(0, 0, 90);
 		Wait(2.5f);
+		Assert.Equal(0.5f, start.spindicator.transform.up.z, 2);
 		Press(KeyCode.Space);
 		Wait(0.3f);
 		Assert.False(nav.navigationActive);
