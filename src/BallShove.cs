@@ -21,8 +21,9 @@ public class BallShove : MonoBehaviour {
 		if(shoveTimer > 0){
 			shoveTimer = Mathf.MoveTowards(shoveTimer, 0, Time.deltaTime);
 		}
-		// joystickNum is one-based here, so player 1 reads pad index 0.
-		if(!this.GetComponent<BallData>().AI && InputSurrogate.Instance.GetButtonDown(this.GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.A)){
+		// joystickNum is one-based here, so player 1 reads pad index 0; phones above 8 have no
+		// surrogate slot.
+		if(!this.GetComponent<BallData>().AI && this.GetComponent<BallData>().playerData.joystickNum <= 8 && InputSurrogate.Instance.GetButtonDown(this.GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.A)){
 			Shove();
 		}
 	}

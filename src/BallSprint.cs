@@ -13,7 +13,7 @@ public class BallSprint : MonoBehaviour {
         if (Globals.gameManager.replayManager.replaying) { return; }
 
 		sprinting = false;
-		if(!this.GetComponent<BallData>().AI && InputSurrogate.Instance.GetButton(this.GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.B) && this.GetComponent<BallData>().carryObject == null){
+		if(!this.GetComponent<BallData>().AI && this.GetComponent<BallData>().playerData.joystickNum <= 8 && InputSurrogate.Instance.GetButton(this.GetComponent<BallData>().playerData.joystickNum - 1, ControlButtons.B) && this.GetComponent<BallData>().carryObject == null){
 			// Adds the addition only once per press, so holding B never stacks it.
 			if(sprintSpeed == null){
 				sprintSpeed = new SpeedAddition(-700, false, false, 0, 0);
