@@ -13,6 +13,8 @@ public class LoadResolutionList : MonoBehaviour
 
 	ListElement previousElement;
 	ListElement firstElement;
+	// Row spacing set by ListResolutions; Update scrolls by the same amount.
+	float spacing = 0.666f;
 
 	/// <summary>
 	/// Scrolls the list so the selected row stays in view, at the rows' own spacing, only while
@@ -22,7 +24,7 @@ public class LoadResolutionList : MonoBehaviour
 	{
 		if(menuNavigator.selectedMenu == transform.parent.parent.gameObject.GetComponent<MenuList>())
 		{
-			transform.parent.localPosition = Vector3.Lerp(transform.parent.localPosition, new Vector3(0, menuNavigator.selectedElement.listNum * Map.map((float)Screen.width / (float)Screen.height, 1.77777f, 1, 0.666f, 0.47f), 0), Time.deltaTime * 30);
+			transform.parent.localPosition = Vector3.Lerp(transform.parent.localPosition, new Vector3(0, menuNavigator.selectedElement.listNum * spacing, 0), Time.deltaTime * 30);
 		}
 	}
 
@@ -40,7 +42,7 @@ public class LoadResolutionList : MonoBehaviour
 			// one (1), so narrower screens pack rows closer.
 			float aspectRatio = (float)Screen.width / (float)Screen.height;
 
-			float spacing = Map.map(aspectRatio, 1.77777f, 1, 0.666f, 0.47f);
+			spacing = Map.map(aspectRatio, 1.77777f, 1, 0.666f, 0.47f);
 			float xPos = Map.map(aspectRatio, 1.77777f, 1, -3, -2);
 			GameObject profile = Instantiate(resolutionPrefab, transform.position + new Vector3(xPos, -(i * spacing), 0), Quaternion.identity) as GameObject;
 			profile.GetComponent<TextMesh>().text = Screen.resolutions[i].width.ToString() + "x" + Screen.resolutions[i].height.ToString();
