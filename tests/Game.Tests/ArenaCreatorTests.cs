@@ -270,7 +270,7 @@ public class ArenaCreatorTests : EngineTest
     int Vertices => manager.arenaSpawner.GetComponent<MeshFilter>().mesh.vertices.Length;
 
     [Fact]
-    public void J43_TheCreatorOpensOnABlankArenaNumberedAfterTheSavedOnes()
+    public void TheCreatorOpensOnABlankArenaNumberedAfterTheSavedOnes()
     {
         Data.SetString("NumCustomLevels", "2");
         BuildCreator();
@@ -300,7 +300,7 @@ public class ArenaCreatorTests : EngineTest
     }
 
     [Fact]
-    public void J44_BrushBoxFillBoxDeleteAndRotateChangeTheGrid()
+    public void BrushBoxFillBoxDeleteAndRotateChangeTheGrid()
     {
         BuildCreator();
         int blank = Vertices;
@@ -367,7 +367,7 @@ public class ArenaCreatorTests : EngineTest
     }
 
     [Fact]
-    public void J45_TheToolMenuSetsBrushTypeColourAndBackground()
+    public void TheToolMenuSetsBrushTypeColourAndBackground()
     {
         BuildCreator();
         Keys(KeyCode.Tab, KeyCode.D, KeyCode.D, KeyCode.D, KeyCode.Space);
@@ -392,7 +392,7 @@ public class ArenaCreatorTests : EngineTest
     }
 
     [Fact]
-    public void J46_SavingStoresOneStringPerArenaAndAnExistingNameAsksToOverwrite()
+    public void SavingStoresOneStringPerArenaAndAnExistingNameAsksToOverwrite()
     {
         BuildCreator();
         Keys(KeyCode.D, KeyCode.Space, KeyCode.Space);
@@ -466,7 +466,7 @@ public class ArenaCreatorTests : EngineTest
     }
 
     [Fact]
-    public void J46_AStoredArenaStringIsReadBackTileForTileOrRejected()
+    public void AStoredArenaStringIsReadBackTileForTileOrRejected()
     {
         CustomArena small = new CustomArena(3, 4) { arenaName = "Tiny", published = true };
         for (int i = 0; i < 9; i++)
@@ -484,7 +484,7 @@ public class ArenaCreatorTests : EngineTest
     string[] Listed => menus.arenaList.listElements.Select(e => e.elementTitleText.text).ToArray();
 
     [Fact]
-    public void J47_TheLoadListLoadsDuplicatesAndDeletesSavedArenas()
+    public void TheLoadListLoadsDuplicatesAndDeletesSavedArenas()
     {
         SeedArenas();
         BuildCreator();
@@ -538,7 +538,7 @@ public class ArenaCreatorTests : EngineTest
     }
 
     [Fact]
-    public void J48_TestPlayHandsTheArenaToArena3DAndComesBackWithTheEdit()
+    public void TestPlayHandsTheArenaToArena3DAndComesBackWithTheEdit()
     {
         BuildCreator();
         Keys(KeyCode.D, KeyCode.Space, KeyCode.Space, KeyCode.D, KeyCode.D, KeyCode.Tab, KeyCode.A, KeyCode.Space, KeyCode.Tab, KeyCode.Space);
@@ -571,7 +571,7 @@ public class ArenaCreatorTests : EngineTest
     }
 
     [Fact]
-    public void J49_QuitAsksThenLeavesKeepingTheArena()
+    public void QuitAsksThenLeavesKeepingTheArena()
     {
         BuildCreator();
         Keys(KeyCode.D, KeyCode.Space, KeyCode.Space);
@@ -586,7 +586,7 @@ public class ArenaCreatorTests : EngineTest
     }
 
     [Fact]
-    public void J50_TheSpawnerBuildsMeshElementsAndCollidersFromACustomArena()
+    public void TheSpawnerBuildsMeshElementsAndCollidersFromACustomArena()
     {
         GameObject holder = Make("GameManager");
         holder.SetActive(false);
@@ -661,7 +661,7 @@ public class ArenaCreatorTests : EngineTest
     }
 
     [Fact]
-    public void J51_PublishedArenasAreListedAsCustomRowsAndPlayable()
+    public void PublishedArenasAreListedAsCustomRowsAndPlayable()
     {
         SeedArenas();
         MatchScene.Human("Ann", 0, 1);
@@ -801,7 +801,7 @@ public class ArenaCreatorTests : EngineTest
     }
 
     [Fact]
-    public void J52_TheSandboxPlacesRotatesAndDeletesObjects()
+    public void TheSandboxPlacesRotatesAndDeletesObjects()
     {
         GameObject root = Make("Sandbox");
         root.SetActive(false);

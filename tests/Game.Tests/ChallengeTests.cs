@@ -147,7 +147,7 @@ public class ChallengeTests : EngineTest
 	static void Wait() => Host.RunSeconds(0.5f);
 
 	[Fact]
-	public void J37_PickChallengeThenGoldUnlocksNextAndSavesBest()
+	public void PickChallengeThenGoldUnlocksNextAndSavesBest()
 	{
 		AccountManager.CreateNewAccount("Ann", 1);
 		AccountManager.CreateNewAccount("Bob", 2);
@@ -228,7 +228,7 @@ public class ChallengeTests : EngineTest
 	}
 
 	[Fact]
-	public void J37_MedalRulesByScoreType()
+	public void MedalRulesByScoreType()
 	{
 		ChallengeMenu_Manager m = BuildMenu();
 		Assert.True(m.noAccountsExistObject.activeSelf);
@@ -315,7 +315,7 @@ public class ChallengeTests : EngineTest
 	}
 
 	[Fact]
-	public void J38_TeamColourChallengeCountsGoalsLetIn()
+	public void TeamColourChallengeCountsGoalsLetIn()
 	{
 		GameManager gm = Play(0);
 		Assert.True(gm.shootoutManager == null && gm.goaliePracticeManager == null);
@@ -394,7 +394,7 @@ public class ChallengeTests : EngineTest
 		Physics2D.Linecast(target.transform.position, new Vector2(3, r * 2), 1 << LayerMask.NameToLayer("TargetPracticeObstruction")).collider == g.playerLine.GetComponent<Collider2D>());
 
 	[Fact]
-	public void J39_TargetPracticeBreaksTargetsUntilTimeRunsOut()
+	public void TargetPracticeBreaksTargetsUntilTimeRunsOut()
 	{
 		TargetArena();
 		GameManager gm = Play(1);
@@ -436,7 +436,7 @@ public class ChallengeTests : EngineTest
 	}
 
 	[Fact]
-	public void J39_TargetLevelsAreReachableElseTheSceneReloads()
+	public void TargetLevelsAreReachableElseTheSceneReloads()
 	{
 		GameObject holder = Make("Generator");
 		holder.SetActive(false);
@@ -511,7 +511,7 @@ public class ChallengeTests : EngineTest
 	}
 
 	[Fact]
-	public void J40_ObstacleCourseCountsDeathsToTheEndZone()
+	public void ObstacleCourseCountsDeathsToTheEndZone()
 	{
 		CourseArena();
 		GameManager gm = Play(3, Course);
@@ -552,7 +552,7 @@ public class ChallengeTests : EngineTest
 	}
 
 	[Fact]
-	public void J40_TenDeathsEndTheCourseFailed()
+	public void TenDeathsEndTheCourseFailed()
 	{
 		CourseArena();
 		GameManager gm = Play(3, Course);
@@ -594,7 +594,7 @@ public class ChallengeTests : EngineTest
 	}
 
 	[Fact]
-	public void J41_ShootoutCountsGoalsOverTenShots()
+	public void ShootoutCountsGoalsOverTenShots()
 	{
 		GoalArena<ShootoutGoal>("0026_ShootoutArena");
 		GameManager gm = Play(5);
@@ -630,7 +630,7 @@ public class ChallengeTests : EngineTest
 	}
 
 	[Fact]
-	public void J42_GoaliePracticeCountsGoalsLetIn()
+	public void GoaliePracticeCountsGoalsLetIn()
 	{
 		GoalArena<GoaliePracticeGoal>("0027_GoalieArena");
 		GameManager gm = Play(7);
