@@ -494,7 +494,7 @@ public class GameManager : MonoBehaviour {
 	{
 		if(fireworksInstance != null)
 		{
-			Destroy( (GameObject)fireworksInstance );
+			Destroy( fireworksInstance );
 		}
 
 		replayManager.StartReplay();
