@@ -95,7 +95,7 @@ public class Puck : MonoBehaviour {
     }
     
     void FixedUpdate(){
-        // Speed is capped at 90; the bounce volume mapping below also tops out at 90.
+        // Speed is capped at 90; the bounce pitch mapping below also tops out at 90.
         if(GetComponent<Rigidbody2D>().velocity.magnitude > 90){
             GetComponent<Rigidbody2D>().velocity = GetComponent<Rigidbody2D>().velocity.normalized * 90;
         }
@@ -143,12 +143,12 @@ public class Puck : MonoBehaviour {
         puckGraphic.GetComponent<PuckGraphic>().spinSpeed = angularMod;
         
         if(carryer == null){
-            // Pitch maps 0 to 50 speed onto 0.1 to 0.8, and volume maps 0 to 90 onto 0.5 to 1.333.
-            float tempPitch = Map.map(GetComponent<Rigidbody2D>().velocity.magnitude,0,50,0.1f,0.8f);
-	        float tempVolume = Map.map(GetComponent<Rigidbody2D>().velocity.magnitude,0,90,0.5f,1.333f);
+            // Volume maps 0 to 50 speed onto 0.1 to 0.8, and pitch maps 0 to 90 onto 0.5 to 1.333.
+            float bounceVolume = Map.map(GetComponent<Rigidbody2D>().velocity.magnitude,0,50,0.1f,0.8f);
+	        float bouncePitch = Map.map(GetComponent<Rigidbody2D>().velocity.magnitude,0,90,0.5f,1.333f);
             // Bounce sounds are limited to one per tenth of a second.
             if(timeSinceLastBounceSound > 0.1f){
-                Globals.gameManager.soundManager.CreateSound(Globals.gameManager.soundManager.wallBounceSound, 3.0f, tempPitch, tempVolume, true, new Vector3());
+                Globals.gameManager.soundManager.CreateSound(Globals.gameManager.soundManager.wallBounceSound, 3.0f, bounceVolume, bouncePitch, true, new Vector3());
                 timeSinceLastBounceSound = 0;
             }
             
