@@ -286,10 +286,10 @@ public class BallAI_v2 : MonoBehaviour {
 				}
 			}
 			if(validOpenTeammate) {
-				OpenTeammate t = new OpenTeammate();
-				t.ballData = teammates[i];
-				t.distanceToOpponentGoal = Globals.gameManager.pathfindingManager.CalculatePath(teammates[i].transform.position,opponentGoal.transform.position,true).totalPathDistance;
-				openTeammates.Add(t);
+				OpenTeammate candidate = new OpenTeammate();
+				candidate.ballData = teammates[i];
+				candidate.distanceToOpponentGoal = Globals.gameManager.pathfindingManager.CalculatePath(teammates[i].transform.position,opponentGoal.transform.position,true).totalPathDistance;
+				openTeammates.Add(candidate);
 			}
 		}
 		if(openTeammates.Count > 0) {
@@ -306,16 +306,16 @@ public class BallAI_v2 : MonoBehaviour {
 	
 	public GameObject FindFarthestNodeFromPuck () {
 		float distToPuck = 0f;
-		Transform farThing = null;
+		Transform farthestNode = null;
 		foreach(Transform child in Globals.gameManager.pathfindingManager.transform) {
 			float dist = ManhattanDistance(child.position,puck.transform.position);
 			if(dist > distToPuck) {
 				distToPuck = dist;
-				farThing = child;
+				farthestNode = child;
 			}
 		}
-		if(farThing != null) {
-			return farThing.gameObject;
+		if(farthestNode != null) {
+			return farthestNode.gameObject;
 		}
 		return null;
 	}
@@ -634,14 +634,14 @@ public class BallAI_v2 : MonoBehaviour {
 	
 	public void Act () {
 		if(GetComponent<BallData>().canMove && currentState != AIState.LiterallyNothing) {
-			bool cheatingTime = false;
+			bool pathBlocked = false;
 			RaycastHit2D[] hits = Physics2D.LinecastAll(transform.position,pathfindingTarget,pathShortcutMask);
 			for(int i=0;i<hits.Length;i++) {
 				if(hits[i].transform != transform) {
-					cheatingTime = true;
+					pathBlocked = true;
 				}
 			}
-			if(!cheatingTime) {
+			if(!pathBlocked) {
 				Vector2 dir = new Vector2(pathfindingTarget.x-transform.position.x,pathfindingTarget.y-transform.position.y);
 				GetComponent<BallInput>().axis1Input = dir.normalized * Mathf.Clamp(Map.map(Vector2.Distance(transform.position,pathfindingTarget),.15f,.5f,0f,1f),0f,1f);
 			}
@@ -650,14 +650,14 @@ public class BallAI_v2 : MonoBehaviour {
 					if(pathfindingPath.nodes.Count > 0) {
 						PathfindingNode targetNode = pathfindingPath.nodes[0];
 						for(int i=0;i<pathfindingPath.nodes.Count;i++) {
-							bool validShortcut = false;
+							bool shortcutBlocked = false;
 							RaycastHit2D[] shortcutHits = Physics2D.LinecastAll(transform.position,pathfindingPath.nodes[i].transform.position,pathShortcutMask);
 							for(int j=0;j<shortcutHits.Length;j++) {
 								if(shortcutHits[j].transform != transform) {
-									validShortcut = true;
+									shortcutBlocked = true;
 								}
 							}
-							if(!validShortcut) {
+							if(!shortcutBlocked) {
 								targetNode = pathfindingPath.nodes[i];
 							}
 							else {
