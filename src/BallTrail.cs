@@ -7,10 +7,10 @@ public class BallTrail : MonoBehaviour {
 	public Color redTrailColor;
 	
 	void Start () {
-		Color poo = ColorManager.GetColor(GetComponent<BallData>().team.teamColor);
+		Color trailColor = ColorManager.GetColor(GetComponent<BallData>().team.teamColor);
 		// At 0.2 alpha the tinted trail stays faint.
-		poo.a = 0.2f;
-		trail.material.SetColor("_TintColor", poo);
+		trailColor.a = 0.2f;
+		trail.material.SetColor("_TintColor", trailColor);
 	}
 	
 	void Update () {
