@@ -17,8 +17,7 @@ public class Bumper : MonoBehaviour {
     void Start() {
         // Moves the root onto the child's position and zeroes the child's offset, so the root
         // becomes the centre of the push.
-        Vector3 tempPosition = transform.GetChild(0).transform.position;
-        transform.position = tempPosition;
+        transform.position = transform.GetChild(0).transform.position;
         transform.GetChild(0).transform.localPosition = Vector3.zero;
     }
 
