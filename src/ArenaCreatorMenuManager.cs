@@ -235,7 +235,7 @@ public class ArenaCreatorMenuManager : MonoBehaviour
             //Determine a Y position based on the current index
             Vector3 currentPosition = currentMenu.arenaListObject.transform.localPosition;
 
-            Vector3 newPosition = new Vector3(currentPosition.x, (((float)arenaListIndex) * currentMenu.arenaListObject.listSpacing) + 2.36f, currentPosition.z);
+            Vector3 newPosition = new Vector3(currentPosition.x, (arenaListIndex * currentMenu.arenaListObject.listSpacing) + 2.36f, currentPosition.z);
 
             //Move the Y position to our new position
 

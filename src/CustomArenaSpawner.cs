@@ -914,6 +914,6 @@ public class CustomArenaSpawner : MonoBehaviour {
 	/// gradient indexes backgroundTextures directly, so it must lie within the array's range.
 	/// </summary>
 	public void AssignBackgroundColor(CustomArena customArena) {
-		backgroundObject.GetComponent<Renderer>().material.mainTexture= backgroundTextures[customArena.gradient] as Texture;
+		backgroundObject.GetComponent<Renderer>().material.mainTexture= backgroundTextures[customArena.gradient];
 	}	
 }
