@@ -19,8 +19,7 @@ public class ArenaCreatorSaveLoad : MonoBehaviour
         }
         // A new arena takes the current count as its index, which is the slot it would fill if
         // saved as new.
-        CustomArena arena = new CustomArena(size, currentArenaNum);
-        return arena;
+        return new CustomArena(size, currentArenaNum);
     }
 
     /// <summary>

@@ -25,8 +25,7 @@ public class ArenaTile
 
 	public ArenaTile Duplicate ()
 	{
-		ArenaTile tileReturn = new ArenaTile(type, color, layer, direction);
-		return tileReturn;
+		return new ArenaTile(type, color, layer, direction);
 	}
 
 	public bool EqualTo (ArenaTile otherTile)

@@ -201,10 +201,9 @@ public class CarouselList : MonoBehaviour {
 			selectedButtonIndex = (selectedButtonIndex == (buttons.Count - 1)) ? 0 : selectedButtonIndex + 1;
 		}
 		
-		Button buttonStates = GetComponent<Button>();
 		// Invoking onClick applies the new selection immediately, so scrolling the carousel
 		// changes the brush or category live.
-		buttonStates.onClick.Invoke();
+		GetComponent<Button>().onClick.Invoke();
 		
 		// simple method for autoscrolling
 		layoutGroup.transform.parent.GetComponent<ScrollRect>().horizontalNormalizedPosition = 1f / (layoutGroup.transform.childCount - 1) * selectedButtonIndex;
