@@ -118,8 +118,7 @@ public class ArenaCursorControl : MonoBehaviour
 			{
 				// Only the angled pieces keep a rotation; every other brush is forced to direction
 				// 0, RIGHT.
-				int d = 0;
-				ArenaCreatorGlobal.arenaCreatorManager.brushManager.currentBrush.direction = (ArenaTile.Direction)d;
+				ArenaCreatorGlobal.arenaCreatorManager.brushManager.currentBrush.direction = ArenaTile.Direction.RIGHT;
 			}
 			else
 			{
