@@ -58,9 +58,9 @@ public class TargetPractice_Generator : MonoBehaviour {
         for (int i = 0; i < 10; ++i) {
             int rand1 = Random.Range(0, 3);
             int rand2 = Random.Range(0, 3);
-            float temp1 = specialXPositions[rand1];
+            float temp = specialXPositions[rand1];
             specialXPositions[rand1] = specialXPositions[rand2];
-            specialXPositions[rand2] = temp1;
+            specialXPositions[rand2] = temp;
         }
 
 
@@ -114,14 +114,14 @@ public class TargetPractice_Generator : MonoBehaviour {
         // Up to 500 attempts to place two static targets. Setting q to 500 ends the loop early
         // once two are placed.
         for(int q = 0; q < 500; ++q) {
-            float val = Random.Range(10, 35);
+            float targetX = Random.Range(10, 35);
             if (numPlacedStaticTargets < 3) {
                 // The first targets are pulled toward the special columns, offset by -3 to +8, so
                 // they sit near the obstacles.
-                val = specialXPositions[numPlacedStaticTargets] + Random.Range(-3f, 8f);
+                targetX = specialXPositions[numPlacedStaticTargets] + Random.Range(-3f, 8f);
             }
             
-            bool placed = PlaceStaticTarget((int)val, (int)Random.Range(5f, 15));
+            bool placed = PlaceStaticTarget((int)targetX, (int)Random.Range(5f, 15));
             if (placed) {
                 numPlacedStaticTargets ++;
             }
@@ -134,13 +134,13 @@ public class TargetPractice_Generator : MonoBehaviour {
         // One moving target is wanted. For the first 250 tries it is biased toward the first
         // special column, and after that any column from 10 to 34 may be used.
         for (int q = 0; q < 500; ++q) {
-            float val = Random.Range(10, 35);
+            float targetX = Random.Range(10, 35);
             if (q < 250) {
-                val = specialXPositions[numPlacedMovingTargets] + Random.Range(-3f, 8f);
+                targetX = specialXPositions[numPlacedMovingTargets] + Random.Range(-3f, 8f);
             } else {
-                val = Random.Range(10, 35);
+                targetX = Random.Range(10, 35);
             }
-            bool placed = PlaceMovingTarget((int)val, (int)Random.Range(5f, 15), (int)(Random.Range(2f, 5)));
+            bool placed = PlaceMovingTarget((int)targetX, (int)Random.Range(5f, 15), (int)(Random.Range(2f, 5)));
             if(placed) {
                 numPlacedMovingTargets ++;
             }
@@ -153,8 +153,8 @@ public class TargetPractice_Generator : MonoBehaviour {
         if (numPlacedStaticTargets + numPlacedMovingTargets + 3 < 5) {
             int q = 0;
             for (; q < 200 && numPlacedStaticTargets + numPlacedMovingTargets + 3 < 5; ++q) {
-                float val = Random.Range(11, 35);
-                bool placed = PlaceStaticTarget((int)val, (int)Random.Range(5f, 15));
+                float targetX = Random.Range(11, 35);
+                bool placed = PlaceStaticTarget((int)targetX, (int)Random.Range(5f, 15));
                 if (placed) {
                     numPlacedStaticTargets++;
                 }
