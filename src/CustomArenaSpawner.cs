@@ -875,36 +875,36 @@ public class CustomArenaSpawner : MonoBehaviour {
 	/// occupied cell always returns false. xMax and yMax are the last valid indices, which keeps
 	/// neighbour reads in bounds.
 	/// </summary>
-	public bool ColliderAdjacentToPosition(bool[,] array, int x, int y, int xMax, int yMax) {
-		if (array[x, y]) {
+	public bool ColliderAdjacentToPosition(bool[,] occupied, int x, int y, int xMax, int yMax) {
+		if (occupied[x, y]) {
 			return false;
 		}
 		if (x > 0) {
-			if (array[x-1, y]) {
+			if (occupied[x-1, y]) {
 				return true;
 			}
-			if (y > 0 && array[x-1, y-1]) {
+			if (y > 0 && occupied[x-1, y-1]) {
 				return true;
 			}
-			if (y < yMax && array[x-1, y+1]) {
+			if (y < yMax && occupied[x-1, y+1]) {
 				return true;
 			}
 		}
 		if (x < xMax) {
-			if (array[x+1, y]) {
+			if (occupied[x+1, y]) {
 				return true;
 			}
-			if (y > 0 && array[x+1, y-1]) {
+			if (y > 0 && occupied[x+1, y-1]) {
 				return true;
 			}
-			if (y < yMax && array[x+1, y+1]) {
+			if (y < yMax && occupied[x+1, y+1]) {
 				return true;
 			}
 		}
-		if (y < yMax && array[x, y+1]) {
+		if (y < yMax && occupied[x, y+1]) {
 			return true;
 		}
-		if (y > 0 && array[x, y-1]) {
+		if (y > 0 && occupied[x, y-1]) {
 			return true;
 		}
 		return false;
