@@ -346,21 +346,21 @@ public class ChallengeMenu_Manager : MonoBehaviour
 			// Medal tier from best score: higher is better for HIGHSCORE and lower for LOWSCORE.
 			// medalScores[2] is the top tier; scores below 0 never earn a medal, and a locked
 			// score (-2) shows its own material.
-			var mcs = AccountManager.accounts[currentlySelectedAccount].challengeScores[i];
+			var bestScore = AccountManager.accounts[currentlySelectedAccount].challengeScores[i];
 			
-			if (mcs == -2)
+			if (bestScore == -2)
 			{
 				miniMedals[i].GetComponent<Renderer>().material = medalMaterials[0];
 			}
-			else if ((mcs >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[2] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || mcs <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[2] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.LOWSCORE) && mcs >= 0)
+			else if ((bestScore >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[2] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || bestScore <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[2] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.LOWSCORE) && bestScore >= 0)
 			{
 				miniMedals[i].GetComponent<Renderer>().material = medalMaterials[4];
 			}
-			else if ((mcs >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[1] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || mcs <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[1] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.LOWSCORE) && mcs >= 0)
+			else if ((bestScore >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[1] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || bestScore <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[1] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.LOWSCORE) && bestScore >= 0)
 			{
 				miniMedals[i].GetComponent<Renderer>().material = medalMaterials[3];
 			}
-			else if ((mcs >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[0] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || mcs <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[0] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.LOWSCORE) && mcs >= 0)
+			else if ((bestScore >= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[0] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.HIGHSCORE || bestScore <= challengeBoxes[i].GetComponent<ChallengeMenu_Box>().medalScores[0] && challengeBoxes[i].GetComponent<ChallengeMenu_Box>().scoreType == Challenge.ScoreType.LOWSCORE) && bestScore >= 0)
 			{
 				miniMedals[i].GetComponent<Renderer>().material = medalMaterials[2];
 			}
