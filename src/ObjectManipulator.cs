@@ -177,31 +177,31 @@ public class ObjectManipulator : MonoBehaviour {
 	
 	private void MoveSelection(Direction direction) { // moves both the cursor and each object in the sandbox selection
 		
-		float originX = 0f;
-		float originY = 0f;
+		float offsetX = 0f;
+		float offsetY = 0f;
 		
 		switch (direction) {
 			
 		case Direction.Up:
-			originY = snapIncrement;
+			offsetY = snapIncrement;
 			break;
 			
 		case Direction.Down:
-			originY = snapIncrement * -1f;
+			offsetY = snapIncrement * -1f;
 			break;
 			
 		case Direction.Left:
-			originX = snapIncrement * -1f;
+			offsetX = snapIncrement * -1f;
 			break;
 			
 		case Direction.Right:
-			originX = snapIncrement;
+			offsetX = snapIncrement;
 			break;
 		}
 		
 		// The cursor always moves, even with an empty selection. For example, with snapIncrement
 		// 1, Right takes (2,3) to (3,3).
-		cursor.position = new Vector3(cursor.position.x + originX, cursor.position.y + originY, cursor.position.z);
+		cursor.position = new Vector3(cursor.position.x + offsetX, cursor.position.y + offsetY, cursor.position.z);
 		
 		if (selection.Count < 1) return;
 		
@@ -209,7 +209,7 @@ public class ObjectManipulator : MonoBehaviour {
 			
 			// Only transforms move. AddObject reads the preview's transform, not its stored
 			// position.
-			selection[i].position = new Vector3(selection[i].position.x + originX, selection[i].position.y + originY, selection[i].position.z);
+			selection[i].position = new Vector3(selection[i].position.x + offsetX, selection[i].position.y + offsetY, selection[i].position.z);
 			
 		}
 	}
