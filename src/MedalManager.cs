@@ -218,18 +218,18 @@ public class MedalManager : MonoBehaviour {
 			medals[rand2] = tempMedal;
 		}
 		
-		int c = 0;
+		int chosenCount = 0;
 		
 		// Takes the first three medals, after the shuffle, that have a winner.
 		for(int m = 0; m < medals.Length; m++)
 		{
-			if(c < 3)
+			if(chosenCount < 3)
 			{	
 				if(medals[m].topPlayer != null)
 				{
-					chosenMedals[c] = medals[m];
+					chosenMedals[chosenCount] = medals[m];
 					
-					c++;
+					chosenCount++;
 				}
 			}
 		}
