@@ -223,7 +223,7 @@ public class MedalManager : MonoBehaviour {
 		// Takes the first three medals, after the shuffle, that have a winner.
 		for(int m = 0; m < medals.Length; m++)
 		{
-			if(chosenCount < 3)
+			if(chosenCount < chosenMedals.Length)
 			{	
 				if(medals[m].topPlayer != null)
 				{
