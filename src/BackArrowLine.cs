@@ -38,7 +38,7 @@ public class BackArrowLine : MonoBehaviour {
             float t = 1f / Vector3.Distance(linePoints[Mathf.Clamp((int)arrowTimer, 0, linePoints.Length - 1)].transform.position, linePoints[Mathf.Clamp((int)arrowTimer + 1, 0, linePoints.Length - 1)].transform.position);
             // arrowTimer counts segments covered, running from 0 up to the number of points; its
             // whole part is the segment being drawn.
-            arrowTimer = Mathf.MoveTowards(arrowTimer, (float)linePoints.Length, Time.deltaTime * t * arrowSpeed);
+            arrowTimer = Mathf.MoveTowards(arrowTimer, linePoints.Length, Time.deltaTime * t * arrowSpeed);
             // At least two vertices are drawn, plus one more per finished point.
             int pointsToDraw = Mathf.Clamp((int)arrowTimer + 2, 2, linePoints.Length);
             lineObject.GetComponent<LineRenderer>().SetVertexCount(pointsToDraw);
@@ -50,7 +50,7 @@ public class BackArrowLine : MonoBehaviour {
                 {
                     lineObject.GetComponent<LineRenderer>().SetPosition(i, linePoints[i].transform.position);
                 }else if (i > 0) {
-                    lineObject.GetComponent<LineRenderer>().SetPosition(i, Vector3.Lerp(linePoints[i - 1].transform.position, linePoints[i].transform.position, Map.map(arrowTimer, (float)(i - 1), (float)i, 0f, 1f)));
+                    lineObject.GetComponent<LineRenderer>().SetPosition(i, Vector3.Lerp(linePoints[i - 1].transform.position, linePoints[i].transform.position, Map.map(arrowTimer, i - 1, i, 0f, 1f)));
                 }
             }
         }else
