@@ -35,10 +35,10 @@ public class BackArrowLine : MonoBehaviour {
             // Divides by the length of the current segment so the tip moves at the same world
             // speed on long and short segments; two points at the same position would divide by
             // zero.
-            float t = 1f / Vector3.Distance(linePoints[Mathf.Clamp((int)arrowTimer, 0, linePoints.Length - 1)].transform.position, linePoints[Mathf.Clamp((int)arrowTimer + 1, 0, linePoints.Length - 1)].transform.position);
+            float inverseSegmentLength = 1f / Vector3.Distance(linePoints[Mathf.Clamp((int)arrowTimer, 0, linePoints.Length - 1)].transform.position, linePoints[Mathf.Clamp((int)arrowTimer + 1, 0, linePoints.Length - 1)].transform.position);
             // arrowTimer counts segments covered, running from 0 up to the number of points; its
             // whole part is the segment being drawn.
-            arrowTimer = Mathf.MoveTowards(arrowTimer, linePoints.Length, Time.deltaTime * t * arrowSpeed);
+            arrowTimer = Mathf.MoveTowards(arrowTimer, linePoints.Length, Time.deltaTime * inverseSegmentLength * arrowSpeed);
             // At least two vertices are drawn, plus one more per finished point.
             int pointsToDraw = Mathf.Clamp((int)arrowTimer + 2, 2, linePoints.Length);
             lineObject.GetComponent<LineRenderer>().SetVertexCount(pointsToDraw);
