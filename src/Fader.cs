@@ -26,9 +26,9 @@ public class Fader : MonoBehaviour
 
         foreach (GameObject thisObject in loadingGraphics)
         {
-            Color c = thisObject.GetComponent<Renderer>().material.color;
-            c.a = currentAlpha;
-            thisObject.GetComponent<Renderer>().material.color = c;
+            Color graphicColor = thisObject.GetComponent<Renderer>().material.color;
+            graphicColor.a = currentAlpha;
+            thisObject.GetComponent<Renderer>().material.color = graphicColor;
         }
 
         Color loadingPuckColor = loadingPuck.color;
@@ -61,9 +61,9 @@ public class Fader : MonoBehaviour
     {
         foreach (GameObject thisObject in loadingGraphics)
         {
-            Color c = thisObject.GetComponent<Renderer>().material.color;
-            c.a = 1;
-            thisObject.GetComponent<Renderer>().material.color = c;
+            Color graphicColor = thisObject.GetComponent<Renderer>().material.color;
+            graphicColor.a = 1;
+            thisObject.GetComponent<Renderer>().material.color = graphicColor;
         }
 
         Color loadingPuckColor = loadingPuck.color;
