@@ -44,44 +44,44 @@ public class LoadResolutionList : MonoBehaviour
 
 			spacing = Map.map(aspectRatio, 1.77777f, 1, 0.666f, 0.47f);
 			float xPos = Map.map(aspectRatio, 1.77777f, 1, -3, -2);
-			GameObject profile = Instantiate(resolutionPrefab, transform.position + new Vector3(xPos, -(i * spacing), 0), Quaternion.identity) as GameObject;
-			profile.GetComponent<TextMesh>().text = Screen.resolutions[i].width.ToString() + "x" + Screen.resolutions[i].height.ToString();
-			profile.transform.parent = transform;
-			profile.GetComponent<ListElement>().listNum = i;
-			profile.GetComponent<ListElement>().connectedMenu = null;
-			profile.GetComponent<ResolutionListElement>().resolutionIndex = i;
+			GameObject resolutionRow = Instantiate(resolutionPrefab, transform.position + new Vector3(xPos, -(i * spacing), 0), Quaternion.identity) as GameObject;
+			resolutionRow.GetComponent<TextMesh>().text = Screen.resolutions[i].width.ToString() + "x" + Screen.resolutions[i].height.ToString();
+			resolutionRow.transform.parent = transform;
+			resolutionRow.GetComponent<ListElement>().listNum = i;
+			resolutionRow.GetComponent<ListElement>().connectedMenu = null;
+			resolutionRow.GetComponent<ResolutionListElement>().resolutionIndex = i;
 
 			float localScale = Map.map(aspectRatio, 1.77777f, 1, 0.1f, 0.1f);
-			profile.transform.localScale = Vector3.one * localScale;
+			resolutionRow.transform.localScale = Vector3.one * localScale;
 
 			// The first row hangs below the default resolution entry, and the navigator moves down
 			// onto it at once.
 			if(i == 0)
 			{
-				firstElement = profile.GetComponent<ListElement>();
+				firstElement = resolutionRow.GetComponent<ListElement>();
 				defaultResolutionElement.connectedDown = firstElement;
 				MenuGlobals.menuManager.menuNavigator.MoveDownList();
-				profile.GetComponent<ListElement>().connectedUp = firstElement;
-				firstElement.connectedDown = profile.GetComponent<ListElement>();
+				resolutionRow.GetComponent<ListElement>().connectedUp = firstElement;
+				firstElement.connectedDown = resolutionRow.GetComponent<ListElement>();
 			}
 			else
 			{
 				
-				profile.GetComponent<ListElement>().connectedUp = previousElement;
-				previousElement.connectedDown = profile.GetComponent<ListElement>();
+				resolutionRow.GetComponent<ListElement>().connectedUp = previousElement;
+				previousElement.connectedDown = resolutionRow.GetComponent<ListElement>();
 				
 			}
 			// Every new row becomes the last and wraps back to the first, so the last row created
 			// closes the loop.
-			profile.GetComponent<ListElement>().connectedDown = firstElement;
-			firstElement.connectedUp = profile.GetComponent<ListElement>();
+			resolutionRow.GetComponent<ListElement>().connectedDown = firstElement;
+			firstElement.connectedUp = resolutionRow.GetComponent<ListElement>();
 
-			previousElement = profile.GetComponent<ListElement>();
+			previousElement = resolutionRow.GetComponent<ListElement>();
 
 			// The row matching the current screen size becomes the menu's default selection.
 			if(Screen.width == Screen.resolutions[i].width && Screen.height == Screen.resolutions[i].height)
 			{
-				transform.parent.parent.GetComponent<MenuList>().defaultElement = profile.GetComponent<ListElement>();
+				transform.parent.parent.GetComponent<MenuList>().defaultElement = resolutionRow.GetComponent<ListElement>();
 			}
 		}
 
