@@ -221,7 +221,7 @@ public class AccountManager : MonoBehaviour
                 //this is to handle if we don't have challenge scores saved
                 if (elements.Length < 10)
                 {
-                    for (int k = 0; k < 10; ++k)
+                    for (int k = 0; k < account.challengeScores.Length; ++k)
                     {
                         account.challengeScores[k] = -2;//-2 means professional locked. -1 means open. Non-negative number means best score.
                     }
@@ -229,7 +229,7 @@ public class AccountManager : MonoBehaviour
                 }
                 else
                 {
-                    for (int k = 0; k < 10; ++k)
+                    for (int k = 0; k < account.challengeScores.Length; ++k)
                     {
                         account.challengeScores[k] = int.Parse(elements[9 + k]);
                     }
