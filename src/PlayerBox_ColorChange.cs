@@ -23,23 +23,23 @@ public class PlayerBox_ColorChange : MonoBehaviour {
         
         if (DataManager.Instance.GetString("color_glitter", "0") == "1")
         {
-            colorsAvailable[8] = true;
+            colorsAvailable[(int)TeamColor.GLITTER] = true;
         }
         if (DataManager.Instance.GetString("color_toxic", "0") == "1")
         {
-            colorsAvailable[9] = true;
+            colorsAvailable[(int)TeamColor.TOXIC] = true;
         }
         if (DataManager.Instance.GetString("color_strobe", "0") == "1")
         {
-            colorsAvailable[10] = true;
+            colorsAvailable[(int)TeamColor.STROBE] = true;
         }
         if (DataManager.Instance.GetString("color_gold", "0") == "1")
         {
-            colorsAvailable[11] = true;
+            colorsAvailable[(int)TeamColor.GOLD] = true;
         }
         if (DataManager.Instance.GetString("color_fire", "0") == "1")
         {
-            colorsAvailable[12] = true;
+            colorsAvailable[(int)TeamColor.FIRE] = true;
         }
     }
 
