@@ -7,14 +7,14 @@ public class DeviceCounter : MonoBehaviour {
 	public TextMesh controllerCounter;
 
 	void Update () {
-		int num = Input.GetJoystickNames().Length;
+		int count = Input.GetJoystickNames().Length;
 
 		for (int i = 0; i < Input.GetJoystickNames().Length; i++) {
 			if (Input.GetJoystickNames()[i].Equals(null) || Input.GetJoystickNames()[i].Equals(string.Empty)) {
-				num--;
+				count--;
 			}
 		}
 
-		controllerCounter.text = num.ToString();
+		controllerCounter.text = count.ToString();
 	}
 }
