@@ -90,11 +90,11 @@ public class SmartphoneManager : MonoBehaviour {
             } else if (currentControlSetup == ControlSetup.PLAYERSELECTION) {
 
 
-                for (int i2 = 0; i2 < MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes.Length; ++i2) {
-                    if (MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes[i2].controllerNumber == 9 && MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes[i2].controllerId == connectedSmartphones[i].controllerId) {
+                for (int j = 0; j < MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes.Length; ++j) {
+                    if (MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes[j].controllerNumber == 9 && MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes[j].controllerId == connectedSmartphones[i].controllerId) {
                         inSmartphoneSlot = true;
 
-                        gameStateString += MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes[i2].currentTeam;
+                        gameStateString += MenuGlobals.menuManager.playerSelectionManager_V2.playerBoxes[j].currentTeam;
                     }
                 }
 
