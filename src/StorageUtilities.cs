@@ -10,15 +10,13 @@ public class StorageUtilities {
 	public static byte[] StringToByteArray(string data)
 	{		
 		// Store the string as bytes using UTF-8 encoding.
-		byte[] bytes = Encoding.UTF8.GetBytes(data);
-		return bytes;
+		return Encoding.UTF8.GetBytes(data);
 	}
 	
 	public static string ByteArrayToString(byte[] data)
 	{		
 		// Transform the bytes back into a string using UTF-8 encoding.
-		string s = Encoding.UTF8.GetString(data);
-		return s;
+		return Encoding.UTF8.GetString(data);
 	}
 	
 }
