@@ -1,4 +1,3 @@
-// READY
 using System.Collections.Generic;
 using UnityEngine;
 using UnityStandIn;
