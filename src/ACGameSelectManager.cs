@@ -46,7 +46,7 @@ public class ACGameSelectManager : MonoBehaviour
 		AirConsole.instance.onMessage -= OnMessage;
 	}
 
-	void OnMessage(int controllerNumber, JToken data)
+	void OnMessage(int device_id, JToken data)
 	{
 		// Only messages carrying selectedLevel are treated as a match request; all others are
 		// ignored.

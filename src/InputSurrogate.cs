@@ -251,10 +251,10 @@ public class InputSurrogate : MonoBehaviour
 		}
 	}
 
-	private void OnMessage(int controllerNumber , Newtonsoft.Json.Linq.JToken data)
+	private void OnMessage(int device_id , Newtonsoft.Json.Linq.JToken data)
 	{
-		ACDebug.instance.AddText("Message Received from " + controllerNumber + " Player Number is " + NDream.AirConsole.AirConsole.instance.ConvertDeviceIdToPlayerNumber(controllerNumber) , true);
-		InputDevice inputDevice = inputDevices[NDream.AirConsole.AirConsole.instance.ConvertDeviceIdToPlayerNumber(controllerNumber)];
+		ACDebug.instance.AddText("Message Received from " + device_id + " Player Number is " + NDream.AirConsole.AirConsole.instance.ConvertDeviceIdToPlayerNumber(device_id) , true);
+		InputDevice inputDevice = inputDevices[NDream.AirConsole.AirConsole.instance.ConvertDeviceIdToPlayerNumber(device_id)];
 
 		//Connection Messages
 		if(data["ConnectMe"] != null)
