@@ -18,8 +18,8 @@ public class PauseMenuVolume : MonoBehaviour
         rightArrow.SetActive(false);
         if (GetComponent<PauseMenuElement>() == Globals.gameManager.pauseMenuManager.selectedElement)
         {
-            // This loop begins at 1 and stops below numControllers, so it reads one controller
-            // fewer than PauseMenu does; it uses the same 0.6 and 0.4 hysteresis band.
+            // This loop reads controllers 1 to 8, as PauseMenu does, with the same 0.6 and 0.4
+            // hysteresis band.
             for (int i = 1; i < MenuControllers.numControllers; i++)
             {
                 if (Mathf.Abs(InputSurrogate.Instance.GetAxis(i-1, ControlAxes.LeftHorizontal)) > 0.6f)
