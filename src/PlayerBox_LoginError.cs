@@ -36,27 +36,27 @@ public class PlayerBox_LoginError : MonoBehaviour
         currentOpacity = Mathf.MoveTowards(currentOpacity, targetOpacity, Time.deltaTime * opacitySpeed);
         errorText.color = new Color(1.0f, 1.0f, 1.0f, currentOpacity);
 
-        bool permaKey = false;
+        bool closeButtonDown = false;
         if (playerBox.controllerNumber == 0)
         {
             // Keyboard: Space, Backspace or Escape closes the screen. Numbers 1 to 8 use pad slots
             // 0 to 7, and numbers above 8 use the phone controller.
-            permaKey =
+            closeButtonDown =
              Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Backspace) || Input.GetKeyDown(KeyCode.Escape);
         }
         else if (playerBox.controllerNumber <= 8)
         {
-            permaKey =
+            closeButtonDown =
                 InputSurrogate.Instance.GetButtonDown(playerBox.controllerNumber - 1, ControlButtons.A) ||
                 InputSurrogate.Instance.GetButtonDown(playerBox.controllerNumber - 1, ControlButtons.Start) ||
                 InputSurrogate.Instance.GetButtonDown(playerBox.controllerNumber - 1, ControlButtons.B);
         }
         else
         {
-            permaKey = SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonA || SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonB || SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonStart;
+            closeButtonDown = SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonA || SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonB || SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonStart;
         }
 
-        if (permaKey)
+        if (closeButtonDown)
         {
 			playerBox.ChangeStateTo(PlayerBox_V2.PlayerBoxState.CHOOSEACCOUNT);
 		}

@@ -33,22 +33,22 @@ public class PlayerBox_NameError : MonoBehaviour
         currentOpacity = Mathf.MoveTowards(currentOpacity, targetOpacity, Time.deltaTime * opacitySpeed);
         errorText.color = new Color(1.0f, 1.0f, 1.0f, currentOpacity);
 
-        bool permaKey = false;
+        bool closeButtonDown = false;
         if (playerBox.controllerNumber == 0)
         {
-            permaKey =
+            closeButtonDown =
              Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Backspace) || Input.GetKeyDown(KeyCode.Escape);
         }
         else if (playerBox.controllerNumber <= 8)
         {
-            permaKey =
+            closeButtonDown =
                 InputSurrogate.Instance.GetButtonDown(playerBox.controllerNumber - 1, ControlButtons.A) ||
                 InputSurrogate.Instance.GetButtonDown(playerBox.controllerNumber - 1, ControlButtons.Start) ||
                 InputSurrogate.Instance.GetButtonDown(playerBox.controllerNumber - 1, ControlButtons.B);
         }
         else
         {
-            permaKey = SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonA || SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonB || SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonStart;
+            closeButtonDown = SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonA || SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonB || SmartphoneManager.GetControllerByID(playerBox.controllerId).buttonStart;
 
         }
 
@@ -60,11 +60,11 @@ public class PlayerBox_NameError : MonoBehaviour
 			{
                 if (Input.GetButtonDown("A_P" + i) || Input.GetButtonDown("B_P" + i) || Input.GetButtonDown("Start_P" + i))
 				{
-					permaKey = true;
+					closeButtonDown = true;
 				}
 			}
 		}
-		if (permaKey)
+		if (closeButtonDown)
 		{
 			// The name is put back after the state change. If it came first, resetting the name
 			// entry box could clear it, since Initialize empties currentName.
